@@ -1,0 +1,59 @@
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace TelraLix.Pr0ject.Dialogs
+{
+    /// <summary>
+    /// Interaction logic for Resources.xaml
+    /// </summary>
+    public partial class Resources : Window
+    {
+        private ObservableCollection<ProjIO.Resource> m_Resources;
+        public Resources()
+        {
+            InitializeComponent();
+
+        }
+
+        /// <summary>
+        /// Edits the caller's collection directly, so resources added here are visible to the
+        /// caller without a return value.
+        /// </summary>
+        public Resources(ObservableCollection<ProjIO.Resource> resources)
+        {
+            InitializeComponent();
+            // A first entry with a null name is removed from the caller's collection before
+            // display.
+            if ((resources).Count > 0 && (resources)[0].Name == null)
+                (resources).RemoveAt(0);
+            m_Resources = resources;
+            this.DataContext = m_Resources;
+            lstResources.ItemsSource = m_Resources;
+        }
+
+        private void AddResource_Click(object sender, RoutedEventArgs e)
+        {
+            ProjIO.Resource rsc = new ProjIO.Resource();
+            // UIDs start at 1: an empty list gives 1, three entries give 4. ID always equals UID.
+            if (m_Resources.Count == 0)
+                rsc.UID = 1;
+            else
+                rsc.UID = m_Resources.Count + 1;
+
+            rsc.ID = rsc.UID;
+            rsc.Name = "New Resource";
+ 
+            m_Resources.Add(rsc);
+
+
+            
+
+        }
+
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            this.Close(); 
+        }
+    }
+}
