@@ -1348,7 +1348,7 @@ namespace TelraLix.Pr0ject
                 newTaskLink.Type = tltype;
                 // Links are added with zero lag, measured in days.
                 newTaskLink.LinkLag = 0;
-                newTaskLink.LagFormat = ProjIO.DelayFormat.Days;
+                newTaskLink.LagFormat = ProjIO.DurationFormat.Day;
                 selectTask.PredecessorLink.Add(newTaskLink);
             }
             catch (Exception ex)

@@ -5,7 +5,6 @@ using ProjIO;
 using System;
 using System.Collections.ObjectModel;
 using Aspose.Tasks;
-using Aspose.Tasks.Rendering;
 
 namespace TelraLix.Pr0ject.Utilities
 {

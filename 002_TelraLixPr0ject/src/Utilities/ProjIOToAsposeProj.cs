@@ -3,7 +3,6 @@ using System.Windows;
 using System.Collections.Generic;
 using Aspose.Tasks.Saving;
 using System.Windows.Controls;
-using TelraLix.Pr0ject.BackStage;
 
 namespace TelraLix.Pr0ject.Utilities
 {

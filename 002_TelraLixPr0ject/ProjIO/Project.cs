@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+
+namespace ProjIO
+{
+    /// <summary>
+    /// The program's own plan model: the task tree, resources, assignments and the project fields.
+    /// </summary>
+    public class Project
+    {
+        public Tasks RootTask { get; set; } = new Tasks();
+        public ObservableCollection<Resource> Resources { get; set; } = new ObservableCollection<Resource>();
+        public ObservableCollection<Assignment> Assignments { get; set; } = new ObservableCollection<Assignment>();
+        public Calendar Calendar { get; set; }
+        public bool ShowResourcesasTasks { get; set; }
+        public bool FileLoadCompleted { get; set; }
+
+        public string Author { get; set; }
+        public bool Autolink { get; set; }
+        public string Category { get; set; }
+        public int DaysPerMonth { get; set; } = 20;
+        public int DefaultFixedCostAccrual { get; set; }
+        public float DefaultOvertimeRate { get; set; }
+        public float DefaultStandardRate { get; set; }
+        public DateTime ExtendedCreationDate { get; set; }
+        public DateTime FinishDate { get; set; }
+        public bool FiscalYearStart { get; set; }
+        public bool HonorConstraints { get; set; }
+        public bool InsertedProjectsLikeSummary { get; set; }
+        public DateTime LastSaved { get; set; }
+        public string Manager { get; set; }
+        public string MicrosoftProjectServerURL { get; set; }
+        public int MinutesPerDay { get; set; } = 480;
+        public int MinutesPerWeek { get; set; } = 2400;
+        public bool MoveCompletedEndsBack { get; set; }
+        public bool MoveCompletedEndsForward { get; set; }
+        public bool MoveRemainingStartsBack { get; set; }
+        public bool MoveRemainingStartsForward { get; set; }
+        public bool MultipleCriticalPaths { get; set; }
+        public string Name { get; set; }
+        public bool NewTasksEffortDriven { get; set; }
+        public bool NewTasksEstimated { get; set; }
+        public bool RemoveFileProperties { get; set; }
+        public int Revision { get; set; }
+        public bool SplitsInProgressTasks { get; set; }
+        public bool SpreadActualCost { get; set; }
+        public bool SpreadPercentComplete { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime StatusDate { get; set; }
+        public string Subject { get; set; }
+        public string Title { get; set; }
+        public int UID { get; set; }
+        public bool TaskUpdatesResource { get; set; }
+
+        /// <summary>
+        /// Every task of the plan: the root task, then the tree the grid shows, each parent before
+        /// its children.
+        /// </summary>
+        internal IEnumerable<Task> AllTasks()
+        {
+            return new[] { RootTask.RootTask }.Concat(Descendants(RootTask.Children));
+        }
+
+        internal static IEnumerable<Task> Descendants(IEnumerable<Task> tasks)
+        {
+            return tasks.SelectMany(t => new[] { t }.Concat(Descendants(t.Children)));
+        }
+
+        /// <summary>
+        /// The task's position among its siblings.
+        /// </summary>
+        public int GetIndex(Task task)
+        {
+            return (task.Parent == null ? RootTask.Children : task.Parent.Children).IndexOf(task);
+        }
+
+        /// <summary>
+        /// Gives a new task a UID and an ID that the plan does not use yet, and the defaults it needs.
+        /// </summary>
+        public void AssignDefaultTaskInfo(Task task)
+        {
+            task.UID = AllTasks().Max(t => t.UID) + 1;
+            task.ID = AllTasks().Max(t => t.ID) + 1;
+            task.OutlineLevel = 1;
+            task.DurationFormat = DurationFormat.Day;
+            task.CreateDate = DateTime.Now;
+        }
+
+        public Task GetTaskByUID(int uid)
+        {
+            return AllTasks().FirstOrDefault(t => t.UID == uid);
+        }
+
+        public Resource GetResourceByUID(int uid)
+        {
+            return Resources.FirstOrDefault(r => r.UID == uid);
+        }
+
+        public Assignment GetAssignmentByUID(int uid)
+        {
+            return Assignments.FirstOrDefault(a => a.UID == uid);
+        }
+
+        /// <summary>
+        /// Fills each task's Resources from the plan's assignments, no resource twice.
+        /// </summary>
+        public void AddAssignedResources()
+        {
+            foreach (Assignment assignment in Assignments)
+            {
+                Task task = GetTaskByUID(assignment.TaskUID) ?? assignment.Task;
+                Resource resource = assignment.Resource ?? GetResourceByUID(assignment.ResourceUID);
+                if (task != null && resource != null && !task.Resources.Contains(resource))
+                {
+                    task.Resources.Add(resource);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Rolls cost, percent complete and dates up from the leaves to the summaries and the root.
+        /// A leaf with assignments costs its resources' rates over their work.
+        /// </summary>
+        public void CalcTaskCost_Percent_And_Dates()
+        {
+            RollUp(RootTask.RootTask, RootTask.Children);
+        }
+
+        private void RollUp(Task task, IList<Task> children)
+        {
+            if (children.Count == 0)
+            {
+                List<Assignment> assigned = Assignments.Where(a => a.TaskUID == task.UID && a.Resource != null).ToList();
+                if (assigned.Count > 0)
+                {
+                    task.Cost = task.FixedCost + assigned.Sum(a => a.Resource.StandardRate * (decimal)a.Work.TotalHours + a.Resource.CostPerUse);
+                }
+                return;
+            }
+            foreach (Task child in children)
+            {
+                RollUp(child, child.Children);
+            }
+            task.Cost = children.Sum(c => c.Cost);
+            task.Start = children.Min(c => c.Start);
+            task.Finish = children.Max(c => c.Finish);
+            task.Duration = task.Finish - task.Start;
+            double span = children.Sum(c => (c.Finish - c.Start).TotalMinutes);
+            task.PercentComplete = span > 0
+                ? (int)Math.Round(children.Sum(c => c.PercentComplete * (c.Finish - c.Start).TotalMinutes) / span)
+                : (int)Math.Round(children.Average(c => c.PercentComplete));
+        }
+
+        /// <summary>
+        /// Turns each link's predecessor ID into that task's UID, for saving.
+        /// </summary>
+        public void FixTaskLinkIDtoUID()
+        {
+            Dictionary<int, Task> byId = AllTasks().GroupBy(t => t.ID).ToDictionary(g => g.Key, g => g.First());
+            foreach (TaskLink link in AllTasks().SelectMany(t => t.PredecessorLink))
+            {
+                if (byId.ContainsKey(link.PredecessorUID))
+                {
+                    link.PredecessorUID = byId[link.PredecessorUID].UID;
+                }
+            }
+        }
+
+        private static DataContractSerializer Serializer()
+        {
+            return new DataContractSerializer(typeof(Project), new DataContractSerializerSettings { PreserveObjectReferences = true });
+        }
+
+        /// <summary>
+        /// A deep copy of the plan.
+        /// </summary>
+        public object SerialClone()
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                Serializer().WriteObject(stream, this);
+                stream.Position = 0;
+                return Serializer().ReadObject(stream);
+            }
+        }
+
+        /// <summary>
+        /// Writes the plan as XML.
+        /// </summary>
+        public void Save(string fileName)
+        {
+            using (Stream stream = File.Create(fileName))
+            {
+                Serializer().WriteObject(stream, this);
+            }
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace ProjIO
+{
+    public static class StructureUtil
+    {
+        /// <summary>
+        /// Sets Parent, OutlineLevel and OutlineNumber from the tree, renumbers IDs 1, 2, ... in
+        /// display order (links follow their predecessors' new IDs; UIDs never change), marks
+        /// summary tasks, and gives the root task the same children as RootTask.Children.
+        /// </summary>
+        public static Project fixStructure(Project project)
+        {
+            Task root = project.RootTask.RootTask;
+            Dictionary<int, Task> oldIds = project.AllTasks().GroupBy(t => t.ID).ToDictionary(g => g.Key, g => g.First());
+            root.Children = project.RootTask.Children;
+            root.Parent = null;
+            root.OutlineLevel = 0;
+            root.ID = 0;
+            root.IsSummary = root.Children.Count > 0;
+            int id = 0;
+            Fix(root, string.Empty, ref id);
+            foreach (TaskLink link in project.AllTasks().SelectMany(t => t.PredecessorLink))
+            {
+                if (oldIds.ContainsKey(link.PredecessorUID))
+                {
+                    link.PredecessorUID = oldIds[link.PredecessorUID].ID;
+                }
+            }
+            return project;
+        }
+
+        private static void Fix(Task parent, string prefix, ref int id)
+        {
+            for (int i = 0; i < parent.Children.Count; i++)
+            {
+                Task task = parent.Children[i];
+                task.Parent = parent;
+                task.OutlineLevel = parent.OutlineLevel + 1;
+                task.OutlineNumber = prefix + (i + 1);
+                task.ID = ++id;
+                task.IsSummary = task.Children.Count > 0;
+                Fix(task, task.OutlineNumber + ".", ref id);
+            }
+        }
+    }
+}
