@@ -19,6 +19,7 @@ namespace Pr0ject.Tests
         {
             Task task = new Task { Name = "<New Task>", IsActive = true };
             plan.AssignDefaultTaskInfo(task);
+            task.Start = task.Finish = selected == null ? DateTime.Today.AddHours(8) : selected.Start;
             if (selected == null)
             {
                 plan.RootTask.Children.Add(task);
@@ -83,6 +84,7 @@ namespace Pr0ject.Tests
         public void DeleteTaskRemovesItAndRenumbersButKeepsTheLastTopLevelTask()
         {
             Project plan = Plan(3);
+            plan.RootTask.Children[1].PredecessorLink.Add(new TaskLink { PredecessorUID = 1 });
             Indent(plan, plan.RootTask.Children[2]);
             Task child = plan.RootTask.Children[1].Children[0];
             child.Parent.Children.Remove(child);
@@ -94,6 +96,8 @@ namespace Pr0ject.Tests
             plan.RootTask.Children.Remove(first);
             StructureUtil.fixStructure(plan);
             Assert.Equal("1:T2", Ids(plan));
+            // The link to the deleted task goes with it.
+            Assert.Empty(plan.RootTask.Children[0].PredecessorLink);
             Assert.Null(plan.GetTaskByUID(first.UID));
         }
 

@@ -7,8 +7,9 @@ namespace ProjIO
     {
         /// <summary>
         /// Sets Parent, OutlineLevel and OutlineNumber from the tree, renumbers IDs 1, 2, ... in
-        /// display order (links follow their predecessors' new IDs; UIDs never change), marks
-        /// summary tasks, and gives the root task the same children as RootTask.Children.
+        /// display order (links follow their predecessors' new IDs, a link whose predecessor is
+        /// gone is dropped, UIDs never change), marks summary tasks, and gives the root task the
+        /// same children as RootTask.Children.
         /// </summary>
         public static Project fixStructure(Project project)
         {
@@ -21,11 +22,18 @@ namespace ProjIO
             root.IsSummary = root.Children.Count > 0;
             int id = 0;
             Fix(root, string.Empty, ref id);
-            foreach (TaskLink link in project.AllTasks().SelectMany(t => t.PredecessorLink))
+            foreach (Task task in project.AllTasks())
             {
-                if (oldIds.ContainsKey(link.PredecessorUID))
+                foreach (TaskLink link in task.PredecessorLink.ToList())
                 {
-                    link.PredecessorUID = oldIds[link.PredecessorUID].ID;
+                    if (oldIds.ContainsKey(link.PredecessorUID))
+                    {
+                        link.PredecessorUID = oldIds[link.PredecessorUID].ID;
+                    }
+                    else
+                    {
+                        task.PredecessorLink.Remove(link);
+                    }
                 }
             }
             return project;

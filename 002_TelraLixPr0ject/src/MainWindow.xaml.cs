@@ -731,11 +731,7 @@ namespace TelraLix.Pr0ject
                     project = origProject;
 
                 }
-                //If the SaveFormat is specified as XML only then use ProjIO as it will work better with the XML Format Gantt Project.xml.  All is not lost xml has been deselralized into ProjIO
-                //Otherwise use What we have saved now as Proj (buildproj from buildXML)
-
-                
-                if (Extension.ToUpper().ToString() != ".XML")
+                // Every format, XML included, is written from the model converted onto the base.
                 {
                     project = TelraLix.Pr0ject.Utilities.ProjIOToAsposeProj.Convert(_proj, project, true);
 
@@ -813,10 +809,7 @@ namespace TelraLix.Pr0ject
                 MemoryStream MSBase = new MemoryStream(TelraLix.Pr0ject.Properties.Resources.base2010);
                 project = m_Projectreader.Read(MSBase);
 
-                //If the SaveFormat is specified as XML only then use ProjIO as it will work better with the XML Format Gantt Project.xml.  All is not lost xml has been deselralized into ProjIO
-                //Otherwise use What we have saved now as Proj (buildproj from buildXML)
-
-                if (Extension.ToUpper() != ".XML")
+                // Every format, XML included, is written from the model converted onto the base.
                 {
                     // This passes false, where SaveFile passes true. It converts onto a fresh
                     // template rather than onto the reread original.
@@ -1666,8 +1659,9 @@ namespace TelraLix.Pr0ject
             _proj.ShowResourcesasTasks = false;
             _proj.FileLoadCompleted = true;
             // The default task is added before the grid is bound, so the grid is never shown an
-            // empty list. Passing false leaves the current selection unread and leaves structure
-            // fixing to the call below.
+            // empty list. The selection of the previous plan is cleared first, so the task goes to
+            // the end of the new plan; passing false leaves structure fixing to the call below.
+            selectedTask = null;
             AddTask(false);
 
             this.PGannt.ItemsSource = _proj.RootTask.Children;

@@ -10,7 +10,9 @@ namespace Aspose.Tasks
     {
         Undefined, Minute, ElapsedMinute, Hour, ElapsedHour, Day, ElapsedDay, Week, ElapsedWeek, Month, ElapsedMonth, Percent, ElapsedPercent, Null,
         MinuteEstimated, ElapsedMinuteEstimated, HourEstimated, ElapsedHourEstimated, DayEstimated, ElapsedDayEstimated, WeekEstimated, ElapsedWeekEstimated,
-        MonthEstimated, ElapsedMonthEstimated, PercentEstimated, ElapsedPercentEstimated, NullEstimated, Year
+        MonthEstimated, ElapsedMonthEstimated, PercentEstimated, ElapsedPercentEstimated, NullEstimated, Year,
+        /// <summary>What the converters write for a unit they do not map, so that the file can hold it.</summary>
+        Unmapped = -1
     }
 
     public enum TaskLinkType { FF, FS, SF, SS }

@@ -158,6 +158,8 @@ namespace Aspose.Tasks
             {
                 case SaveFileFormat.XML:
                 case SaveFileFormat.MPP:
+                    // A link that lacks one of its tasks is not written.
+                    TaskLinks.RemoveAll(link => link.PredTask == null || link.SuccTask == null);
                     foreach (TaskLink link in TaskLinks)
                     {
                         link.PredTaskUid = link.PredTask.Uid;

@@ -450,7 +450,7 @@ namespace TelraLix.Pr0ject.Utilities
             }
             if (r.Finish > DateTime.MinValue)
             {
-                projIOassign.Stop = r.Finish;
+                projIOassign.Finish = r.Finish;
             }
             projIOassign.Task = proj.GetTaskByUID(r.Task.Uid);
 

@@ -144,7 +144,7 @@ namespace TelraLix.Pr0ject.Utilities
                 if ((ra != null) & (keepOriginals))
                 {
                     // doMinimum is true in both branches. Only dates, cost, work, percent, rate
-                    // scale, resource, task, timephased data and contour are copied.
+                    // scale, resource, task, UID, timephased data and contour are copied.
                     ConvertAssigntoAsposeAssign(projectFile.Assignments[r], ra, project,true);
                 }
                 else
@@ -525,6 +525,8 @@ namespace TelraLix.Pr0ject.Utilities
             Object d13 = r.Start;
             assignment.Start = r.Start;
             assignment.Task = proj.GetTaskByUid(r.TaskUID);
+            // The UID is always copied: with keepOriginals, an assignment without it is dropped.
+            assignment.Uid = r.UID;
             // Every timephased entry is stamped with the assignment's UID.
             assignment.TimephasedData = ConvertTimePhasedWorkAsposeTimePhasedWork(r.TimephasedData, r.UID);
 
