@@ -222,18 +222,22 @@ namespace Pr0ject.Tests
             t2.Start = day; t2.Finish = day.AddDays(1); t2.PercentComplete = 100; t2.FixedCost = 5;
             t3.Start = day.AddDays(1); t3.Finish = day.AddDays(4); t3.PercentComplete = 0; t3.Cost = 7;
             ProjIO.Resource ann = new ProjIO.Resource { UID = 1, StandardRate = 10, CostPerUse = 3 };
+            ProjIO.Resource bob = new ProjIO.Resource { UID = 2, StandardRate = 99 };
+            bob.Rates.Add(new ResourceRate { StandardRate = 2 });
             plan.Resources.Add(ann);
+            plan.Resources.Add(bob);
             Assign(plan, ann, t2, 8);
+            Assign(plan, bob, t2, 5);
 
             plan.CalcTaskCost_Percent_And_Dates();
-            Assert.Equal(88, t2.Cost);
+            Assert.Equal(98, t2.Cost);
             Assert.Equal(7, t3.Cost);
-            Assert.Equal(95, t1.Cost);
+            Assert.Equal(105, t1.Cost);
             Assert.Equal(day, t1.Start);
             Assert.Equal(day.AddDays(4), t1.Finish);
             Assert.Equal(TimeSpan.FromDays(4), t1.Duration);
             Assert.Equal(25, t1.PercentComplete);
-            Assert.Equal(95, plan.RootTask.RootTask.Cost);
+            Assert.Equal(105, plan.RootTask.RootTask.Cost);
             Assert.Equal(25, plan.RootTask.RootTask.PercentComplete);
         }
 

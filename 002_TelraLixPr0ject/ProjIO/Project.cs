@@ -123,11 +123,19 @@ namespace ProjIO
 
         /// <summary>
         /// Rolls cost, percent complete and dates up from the leaves to the summaries and the root.
-        /// A leaf with assignments costs its resources' rates over their work.
+        /// A leaf with assignments costs its fixed cost plus its resources' rates over their work.
         /// </summary>
         public void CalcTaskCost_Percent_And_Dates()
         {
             RollUp(RootTask.RootTask, RootTask.Children);
+        }
+
+        /// <summary>
+        /// The resource's first rate-table entry, else its standard rate and cost per use.
+        /// </summary>
+        private static ResourceRate Rate(Resource resource)
+        {
+            return resource.Rates.FirstOrDefault() ?? new ResourceRate { StandardRate = resource.StandardRate, CostPerUse = resource.CostPerUse };
         }
 
         private void RollUp(Task task, IList<Task> children)
@@ -137,7 +145,7 @@ namespace ProjIO
                 List<Assignment> assigned = Assignments.Where(a => a.TaskUID == task.UID && a.Resource != null).ToList();
                 if (assigned.Count > 0)
                 {
-                    task.Cost = task.FixedCost + assigned.Sum(a => a.Resource.StandardRate * (decimal)a.Work.TotalHours + a.Resource.CostPerUse);
+                    task.Cost = task.FixedCost + assigned.Sum(a => Rate(a.Resource).StandardRate * (decimal)a.Work.TotalHours + Rate(a.Resource).CostPerUse);
                 }
                 return;
             }

@@ -190,6 +190,11 @@ namespace TelraLix.Pr0ject
             this.cmbReports.Items.Add(item);
 
             item = new RibbonComboBoxItem();
+            item.Content = "Task Usage";
+            item.Tag = PresentationFormat.TaskUsage;
+            this.cmbReports.Items.Add(item);
+
+            item = new RibbonComboBoxItem();
             item.Content = "Project Overview";
             item.Tag = ReportType.ProjectOverview;
             this.cmbReports.Items.Add(item);
@@ -318,6 +323,11 @@ namespace TelraLix.Pr0ject
             mnuAddPred.Header = "Add Predecessor";
             mnuAddPred.Click += new RoutedEventHandler(mnuAddPred_Click);
             ctxMnuTask.Items.Add(mnuAddPred);
+
+            System.Windows.Controls.MenuItem mnuAddRes = new System.Windows.Controls.MenuItem();
+            mnuAddRes.Header = "Assign Resource";
+            mnuAddRes.Click += new RoutedEventHandler(mnuAddRes_Click);
+            ctxMnuTask.Items.Add(mnuAddRes);
 
             ctxMnuTask.Items.Add(new System.Windows.Controls.Separator());
 
@@ -644,7 +654,7 @@ namespace TelraLix.Pr0ject
             Microsoft.Win32.SaveFileDialog saveDialog = new Microsoft.Win32.SaveFileDialog();
             // The filter index is not read. The save format is taken only from the extension of
             // the chosen file name.
-            saveDialog.Filter = "MS Project (*.mpp)|*.mpp|Project XML (*.xml)|*.xml|PDF (*.pdf)|*.pdf|Excel (*.XLSX)|*.XLSX)";
+            saveDialog.Filter = "MS Project (*.mpp)|*.mpp|Project XML (*.xml)|*.xml|PDF (*.pdf)|*.pdf|Excel (*.XLSX)|*.XLSX";
 
             // A plain Save with no original file behaves like Save As. The single | evaluates both
             // operands.
@@ -842,10 +852,9 @@ namespace TelraLix.Pr0ject
                             // for MPP files.
                             if (Save)
                             {
-                                // Only the file name part is kept, and "Copy.mpp" is added to the
-                                // end. For example, "C:\plans\a.mpp" becomes "a.mppCopy.mpp".
-                                string name = Path.GetFileName(saveFileName);
-                                saveFileName = name + "Copy.mpp";
+                                // "Copy.mpp" is added to the end, so the copy lands beside the
+                                // original. For example, "C:\plans\a.mpp" becomes "C:\plans\a.mppCopy.mpp".
+                                saveFileName = saveFileName + "Copy.mpp";
                             }
                             project.Save(saveFileName, Aspose.Tasks.Saving.SaveFileFormat.MPP);
                             if (Save)
@@ -1309,6 +1318,8 @@ namespace TelraLix.Pr0ject
                         newAss.Resource = resource;
                         newAss.Task = selectedTask;
                         _proj.Assignments.Add(newAss);
+                        // The task's Resources column shows the new assignment at once.
+                        _proj.AddAssignedResources();
                     }
                 }
             }

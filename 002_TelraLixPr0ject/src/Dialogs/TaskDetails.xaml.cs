@@ -24,7 +24,9 @@ namespace TelraLix.Pr0ject.Dialogs
 		private void btnOK_Click(object sender, RoutedEventArgs e)
 		{
 			// Setting DialogResult closes the window and becomes ShowDialog's return value, so the
-			// window must be opened with ShowDialog.
+			// window must be opened with ShowDialog. Only OK writes the edits to the task.
+			TaskName.GetBindingExpression(TextBox.TextProperty).UpdateSource();
+			TaskNotes.GetBindingExpression(TextBox.TextProperty).UpdateSource();
 			this.DialogResult = true;
 		}
 

@@ -13,13 +13,12 @@ namespace TelraLix.Pr0ject.Dialogs
         private Tasks m_task;
         private Task m_selectedTask;
         /// <summary>
-        /// The task passed in stays the result unless OK is pressed with a task chosen.
+        /// The result stays null unless OK is pressed with a task chosen.
         /// </summary>
         public Select_Task(Tasks tsk, Task selectedTask)
         {
             InitializeComponent();
             m_task = tsk;
-            m_selectedTask = selectedTask;
             LoadTasks(m_task.Children);
 
         }
