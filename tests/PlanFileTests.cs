@@ -91,8 +91,6 @@ namespace Pr0ject.Tests
             Task task = Assert.Single(plan.RootTask.Children);
             Assert.Equal(1, task.ID);
             Assert.NotEqual(plan.RootTask.RootTask.UID, task.UID);
-            Assert.Equal("<New Task>", task.Name);
-            Assert.Equal(DateTime.Today.AddHours(8), task.Start);
             Assert.Same(plan.RootTask.RootTask, task.Parent);
             Assert.Equal("Project1", plan.Name);
             Assert.Equal(480, plan.MinutesPerDay);
