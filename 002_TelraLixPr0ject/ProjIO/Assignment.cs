@@ -51,7 +51,6 @@ namespace ProjIO
         public float SV { get; set; }
         public DateTime Start { get; set; }
         public int StartVariance { get; set; }
-        public DateTime Stop { get; set; }
         public List<TimephasedDataType> TimephasedData { get; set; } = new List<TimephasedDataType>();
         public float Units { get; set; }
         public bool UpdateNeeded { get; set; }
