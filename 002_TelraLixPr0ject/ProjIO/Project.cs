@@ -65,6 +65,14 @@ namespace ProjIO
             return new[] { RootTask.RootTask }.Concat(Descendants(RootTask.Children));
         }
 
+        /// <summary>
+        /// The plan's tasks by their current ID, the first where two share one.
+        /// </summary>
+        internal Dictionary<int, Task> TasksById()
+        {
+            return AllTasks().GroupBy(t => t.ID).ToDictionary(g => g.Key, g => g.First());
+        }
+
         internal static IEnumerable<Task> Descendants(IEnumerable<Task> tasks)
         {
             return tasks.SelectMany(t => new[] { t }.Concat(Descendants(t.Children)));
@@ -168,7 +176,7 @@ namespace ProjIO
         /// </summary>
         public void FixTaskLinkIDtoUID()
         {
-            Dictionary<int, Task> byId = AllTasks().GroupBy(t => t.ID).ToDictionary(g => g.Key, g => g.First());
+            Dictionary<int, Task> byId = TasksById();
             foreach (TaskLink link in AllTasks().SelectMany(t => t.PredecessorLink))
             {
                 if (byId.ContainsKey(link.PredecessorUID))

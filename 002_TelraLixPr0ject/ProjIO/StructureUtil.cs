@@ -14,7 +14,7 @@ namespace ProjIO
         public static Project fixStructure(Project project)
         {
             Task root = project.RootTask.RootTask;
-            Dictionary<int, Task> oldIds = project.AllTasks().GroupBy(t => t.ID).ToDictionary(g => g.Key, g => g.First());
+            Dictionary<int, Task> oldIds = project.TasksById();
             root.Children = project.RootTask.Children;
             root.Parent = null;
             root.OutlineLevel = 0;
