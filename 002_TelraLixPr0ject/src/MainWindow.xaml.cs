@@ -45,8 +45,8 @@ namespace TelraLix.Pr0ject
         /// </summary>
         String OriginalFileName = "";
         /// <summary>
-        /// This is set whenever a save dialog picks a file and is cleared only by loadfixedfile.
-        /// While it is non-empty, overwriting the original gives no warning.
+        /// This is set whenever a save dialog picks a file and is cleared by loadfixedfile and Open.
+        /// While it is non-empty, a plain Save writes to it and gives no overwrite warning.
         /// </summary>
         String NewFileName = "";
         private ContextMenu ctxMnuTask;
@@ -671,13 +671,11 @@ namespace TelraLix.Pr0ject
             }
             else
             {
-                //Existing File
-                saveFileName = OriginalFileName;
+                //Existing File, or the file last chosen in Save As
+                saveFileName = NewFileName == "" ? OriginalFileName : NewFileName;
             }
             try
             {
-                string Extension = Path.GetExtension(saveFileName);
-
                 //Check to see if we are saving over the original file or not and then confirm with user we really want to do this
                 
                 if (saveFileName.ToUpper() == OriginalFileName.ToUpper() && NewFileName == "")
@@ -715,6 +713,8 @@ namespace TelraLix.Pr0ject
                     }
                 }
 
+                // The format follows the name settled above, the forced Save As included.
+                string Extension = Path.GetExtension(saveFileName);
 
 
                 Mouse.OverrideCursor = Cursors.Wait;
@@ -763,7 +763,7 @@ namespace TelraLix.Pr0ject
                 }
 
 
-                // The extension comes from the dialog or the original file name and is compared in
+                // The extension comes from the chosen file name, as read above, and is compared in
                 // upper case. An extension not listed here writes nothing and shows no message.
                 switch (Extension.ToUpper())
                 {
@@ -917,7 +917,8 @@ namespace TelraLix.Pr0ject
                 // If OpenProject throws, the assignment does not happen, so _proj and the grid
                 // keep the previous project.
                 _proj = OpenProject(openDialog.FileName);
-                
+                // A Save As name chosen for the previous plan is not a plain Save's target for this one.
+                NewFileName = "";
                 _proj.ShowResourcesasTasks = false;
                 _proj.AddAssignedResources();
                 _proj.FileLoadCompleted = true;
