@@ -16,7 +16,7 @@ namespace Pr0ject.Tests
     /// </summary>
     public class PlanFileTests
     {
-        private static Aspose.Tasks.Project Template()
+        internal static Aspose.Tasks.Project Template()
         {
             return new Aspose.Tasks.ProjectReader().Read(new MemoryStream(TelraLix.Pr0ject.Properties.Resources.base2010));
         }
@@ -32,7 +32,7 @@ namespace Pr0ject.Tests
         }
 
         /// <summary>OpenCommandExecute with OpenProject</summary>
-        private static Project Open(string file)
+        internal static Project Open(string file)
         {
             Project plan = AsposeProjToProjIO.Convert(new Aspose.Tasks.ProjectReader().Read(file));
             if (plan.RootTask.Children.Count > 0)
@@ -45,7 +45,7 @@ namespace Pr0ject.Tests
         }
 
         /// <summary>SaveFile onto a base: the template, or the original read again.</summary>
-        private static void Save(Project plan, Aspose.Tasks.Project baseProject, string file)
+        internal static void Save(Project plan, Aspose.Tasks.Project baseProject, string file)
         {
             plan.CalcTaskCost_Percent_And_Dates();
             Aspose.Tasks.Project project = ProjIOToAsposeProj.Convert(plan, baseProject, true);
@@ -59,7 +59,7 @@ namespace Pr0ject.Tests
             project.Save(file, Path.GetExtension(file).ToUpper() == ".XML" ? SaveFileFormat.XML : SaveFileFormat.MPP);
         }
 
-        private static string TempFile(string extension)
+        internal static string TempFile(string extension)
         {
             return Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
         }
@@ -141,6 +141,33 @@ namespace Pr0ject.Tests
                 Assert.Equal(TimeSpan.FromHours(8), assignment.Work);
                 Assert.Equal(new DateTime(2026, 3, 3, 8, 0, 0), assignment.Finish);
             }
+        }
+
+        [Fact]
+        public void IndentedAndInsertedTasksKeepTheirPlaceWhenSavedOntoTheOriginal()
+        {
+            string file = WriteFile();
+            Project plan = Open(file);
+            Task build = plan.RootTask.Children[1];
+            ProjIOTests.Indent(plan, build);
+            ProjIOTests.AddTask(plan, build).Name = "Test";
+            Save(plan, new Aspose.Tasks.ProjectReader().Read(file), file);
+            Project again = Open(file);
+            Assert.Equal("1:Design 2:Sketch 3:Test 4:Build", ProjIOTests.Ids(again));
+            Assert.Equal(new[] { "1", "1.1", "1.2", "1.3" }, again.AllTasks().Skip(1).Select(t => t.OutlineNumber));
+        }
+
+        [Fact]
+        public void ADeletedTaskTakesItsSubtasksAssignmentsOutOfTheSavedOriginal()
+        {
+            string file = WriteFile();
+            Project plan = Open(file);
+            plan.RootTask.Children.RemoveAt(0);
+            StructureUtil.fixStructure(plan);
+            Save(plan, new Aspose.Tasks.ProjectReader().Read(file), file);
+            Project again = Open(file);
+            Assert.Equal("1:Build", ProjIOTests.Ids(again));
+            Assert.Empty(again.Assignments);
         }
 
         [Fact]

@@ -47,7 +47,7 @@ namespace Pr0ject.Tests
         }
 
         /// <summary>IndentSelectedTask for a top-level task.</summary>
-        private static void Indent(Project plan, Task task)
+        internal static void Indent(Project plan, Task task)
         {
             Task newParent = plan.RootTask.Children[plan.GetIndex(task) - 1];
             plan.RootTask.Children.Remove(task);
@@ -56,7 +56,7 @@ namespace Pr0ject.Tests
             StructureUtil.fixStructure(plan);
         }
 
-        private static string Ids(Project plan)
+        internal static string Ids(Project plan)
         {
             return string.Join(" ", plan.AllTasks().Skip(1).Select(t => t.ID + ":" + t.Name));
         }
@@ -167,8 +167,8 @@ namespace Pr0ject.Tests
 
         internal static Assignment Assign(Project plan, ProjIO.Resource resource, Task task, double hours)
         {
-            Assignment assignment = new Assignment { UID = plan.Assignments.Count + 1, Start = task.Start, Finish = task.Start.AddDays(1), TaskUID = task.UID, ResourceUID = resource.UID, Resource = resource, Task = task, Work = TimeSpan.FromHours(hours) };
-            plan.Assignments.Add(assignment);
+            Assignment assignment = plan.AddAssignment(task, resource);
+            assignment.Work = TimeSpan.FromHours(hours);
             plan.AddAssignedResources();
             return assignment;
         }
@@ -185,6 +185,34 @@ namespace Pr0ject.Tests
             Assert.Equal(new[] { resource }, task.Resources);
             Assert.Empty(plan.RootTask.Children[0].Resources);
             Assert.Same(plan.Assignments[1], plan.GetAssignmentByUID(2));
+        }
+
+        [Fact]
+        public void ATickedResourceIsAnAssignmentThatCostsAndIsSavedAndAnUntickRemovesIt()
+        {
+            Project plan = Plan(2);
+            Task dig = plan.RootTask.Children[0], water = plan.RootTask.Children[1];
+            ProjIO.Resource gardener = new ProjIO.Resource { UID = 1, Name = "Gardener", StandardRate = 20 };
+            ProjIO.Resource digger = new ProjIO.Resource { UID = 2, Name = "Digger", StandardRate = 50 };
+            plan.Resources.Add(gardener);
+            plan.Resources.Add(digger);
+            dig.Resources.Add(digger);
+            water.Resources.Add(gardener);
+            dig.Resources.Remove(digger);
+            Assert.Same(water, Assert.Single(plan.Assignments).Task);
+
+            dig.Resources.Add(digger);
+            plan.AddAssignedResources();
+            Assert.Equal(new[] { 2, 3 }, plan.Assignments.Select(a => a.UID));
+            plan.CalcTaskCost_Percent_And_Dates();
+            Assert.Equal(400, dig.Cost);
+            Assert.Equal(160, water.Cost);
+
+            string file = PlanFileTests.TempFile(".mpp");
+            PlanFileTests.Save(plan, PlanFileTests.Template(), file);
+            Project again = PlanFileTests.Open(file);
+            Assert.Equal(new[] { "Gardener", "Digger" }, again.Assignments.Select(a => a.Resource.Name));
+            Assert.Equal("Digger", Assert.Single(again.RootTask.Children[0].Resources).Name);
         }
 
         [Fact]

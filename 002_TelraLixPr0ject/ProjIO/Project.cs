@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -127,6 +128,62 @@ namespace ProjIO
                     task.Resources.Add(resource);
                 }
             }
+        }
+
+        /// <summary>
+        /// Assigns the resource to the task for one day from the task's start, with a working day's
+        /// work and a UID that no other assignment holds.
+        /// </summary>
+        public Assignment AddAssignment(Task task, Resource resource)
+        {
+            Assignment assignment = new Assignment
+            {
+                UID = Assignments.Select(a => a.UID).DefaultIfEmpty().Max() + 1,
+                Start = task.Start,
+                Finish = task.Start.AddDays(1),
+                Work = TimeSpan.FromMinutes(MinutesPerDay),
+                TaskUID = task.UID,
+                ResourceUID = resource.UID,
+                Resource = resource,
+                Task = task
+            };
+            Assignments.Add(assignment);
+            return assignment;
+        }
+
+        /// <summary>
+        /// The task's Resources changed, as the Resources column edits them: a resource added that
+        /// the task has no assignment of yet gets one, and a removed one takes its assignments.
+        /// </summary>
+        internal void ResourcesChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            Task task = AllTasks().FirstOrDefault(t => t.Resources == sender);
+            if (task == null)
+            {
+                return;
+            }
+            foreach (Resource resource in e.NewItems ?? new Resource[0])
+            {
+                if (!Assigned(task, resource).Any())
+                {
+                    AddAssignment(task, resource);
+                }
+            }
+            foreach (Resource resource in e.OldItems ?? new Resource[0])
+            {
+                foreach (Assignment assignment in Assigned(task, resource).ToList())
+                {
+                    Assignments.Remove(assignment);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The task's assignments of the resource, matched as AddAssignedResources matches them.
+        /// </summary>
+        private IEnumerable<Assignment> Assigned(Task task, Resource resource)
+        {
+            return Assignments.Where(a => (GetTaskByUID(a.TaskUID) ?? a.Task) == task && (a.Resource ?? GetResourceByUID(a.ResourceUID)) == resource);
         }
 
         /// <summary>

@@ -8,8 +8,8 @@ namespace ProjIO
         /// <summary>
         /// Sets Parent, OutlineLevel and OutlineNumber from the tree, renumbers IDs 1, 2, ... in
         /// display order (links follow their predecessors' new IDs, a link whose predecessor is
-        /// gone is dropped, UIDs never change), marks summary tasks, and gives the root task the
-        /// same children as RootTask.Children.
+        /// gone is dropped, UIDs never change), marks summary tasks, gives the root task the same
+        /// children as RootTask.Children, and drops the assignments of tasks that are gone.
         /// </summary>
         public static Project fixStructure(Project project)
         {
@@ -24,6 +24,9 @@ namespace ProjIO
             Fix(root, string.Empty, ref id);
             foreach (Task task in project.AllTasks())
             {
+                // A tick or untick in the task's Resources cell makes or takes its assignment.
+                task.Resources.CollectionChanged -= project.ResourcesChanged;
+                task.Resources.CollectionChanged += project.ResourcesChanged;
                 foreach (TaskLink link in task.PredecessorLink.ToList())
                 {
                     if (oldIds.ContainsKey(link.PredecessorUID))
@@ -35,6 +38,11 @@ namespace ProjIO
                         task.PredecessorLink.Remove(link);
                     }
                 }
+            }
+            // A deleted task's assignments, and those of its subtasks, go with it.
+            foreach (Assignment assignment in project.Assignments.Where(a => project.GetTaskByUID(a.TaskUID) == null).ToList())
+            {
+                project.Assignments.Remove(assignment);
             }
             return project;
         }

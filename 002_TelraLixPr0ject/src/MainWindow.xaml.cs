@@ -1302,23 +1302,14 @@ namespace TelraLix.Pr0ject
         {
             try
             {
-                ProjIO.Assignment newAss = new ProjIO.Assignment();
-                // Like resources, assignment UIDs are Count + 1. For example, 7 assignments give
-                // UID 8.
-                newAss.UID = _proj.Assignments.Count + 1;
                 // Nothing is added when the resource dialog returns no resource, when no task is
                 // selected, or when the selected task has no parent.
                 if ((selectedTask != null && resource != null))
                 {
                     if ((selectedTask.Parent != null))
                     {
-                        newAss.Start = selectedTask.Start;
-                        newAss.Finish = selectedTask.Start.AddDays(1);
-                        newAss.TaskUID = selectedTask.UID;
-                        newAss.ResourceUID = resource.UID;
-                        newAss.Resource = resource;
-                        newAss.Task = selectedTask;
-                        _proj.Assignments.Add(newAss);
+                        // One day from the task's start, a working day's work and a free UID.
+                        _proj.AddAssignment(selectedTask, resource);
                         // The task's Resources column shows the new assignment at once.
                         _proj.AddAssignedResources();
                     }

@@ -8,14 +8,14 @@ namespace TelraLix.Pr0ject.Utilities
 {
     /// <summary>
     /// Copies a ProjIO project model into an Aspose.Tasks project. It either updates matching items
-    /// by Uid or appends new ones.
+    /// by Uid or adds new ones.
     /// </summary>
     class ProjIOToAsposeProj
     {
         /// <summary>
         /// Fills the given document from the model and returns the same instance. With
-        /// keepOriginals, tasks, resources and assignments are matched by Uid and updated in place,
-        /// and items missing from the model are removed.
+        /// keepOriginals, tasks, resources and assignments are matched by Uid and updated, each task
+        /// placed where the model's tree holds it, and items missing from the model are removed.
         /// </summary>
         public static Aspose.Tasks.Project Convert(ProjIO.Project projectFile, Aspose.Tasks.Project project, bool keepOriginals)
         {
@@ -48,9 +48,9 @@ namespace TelraLix.Pr0ject.Utilities
             for (int i = 0; i < projectFile.RootTask.Children.Count; i++)
             {
                 Aspose.Tasks.Task t = new Aspose.Tasks.Task();
-                // With keepOriginals false, every top-level task is built fresh and appended. Any
-                // tasks already in the document stay until the cleanup pass removes those whose
-                // Uid is absent from the model.
+                // With keepOriginals false, every top-level task is built fresh. Any tasks already
+                // in the document stay until the cleanup pass removes those whose Uid is absent
+                // from the model.
                 if (keepOriginals)
                 {
                     t = project.GetTaskByUid(projectFile.RootTask.Children[i].UID);
@@ -62,16 +62,14 @@ namespace TelraLix.Pr0ject.Utilities
                 if (t == null)
                 {
                     t = new Aspose.Tasks.Task();
-                    // Every section flag is false and convertChildren is true. Only the
-                    // always-applied block at the end of the sectional converter runs, and it
-                    // recurses through all descendants.
-                    t = ConvertTasktoAsposeTaskSectional(projectFile.RootTask.Children[i], project, t, false, false, false, false, false, false, false, false, false, false, true);
-                    project.RootTask.Children.Add(t);
                 }
-                else
-                {
-                    ConvertTasktoAsposeTaskSectional(projectFile.RootTask.Children[i], project, t, false, false, false, false, false, false, false, false, false, false, true);
-                }
+                // The task is placed at the model's position before its children are converted,
+                // so a child is always looked up in a tree that the root still holds. Every
+                // section flag is false and convertChildren is true. Only the always-applied block
+                // at the end of the sectional converter runs, and it recurses through all
+                // descendants.
+                PlaceTask(project.RootTask, t, i);
+                ConvertTasktoAsposeTaskSectional(projectFile.RootTask.Children[i], project, t, false, false, false, false, false, false, false, false, false, false, true);
             }
 
 
@@ -1284,21 +1282,15 @@ namespace TelraLix.Pr0ject.Utilities
                 {
                     for (int i = 0; i < t.Children.Count; i++)
                     {
-                        // The lookup by Uid spans the whole document. An existing child is updated
-                        // in place, and only a missing one is appended to this task.
+                        // The lookup by Uid spans the whole document. An existing child, like a
+                        // new one, is placed under this task at the model's position, then updated.
                         Aspose.Tasks.Task First = proj.GetTaskByUid(t.Children[i].UID);
                         if (First == null)
                         {
                             First = new Aspose.Tasks.Task();
-                            First = ConvertTasktoAsposeTaskSectional(t.Children[i], proj, First, Duration, Dates, Costs, Percentages, IsSection, Work, SlackAndLevel, formatsAndmethods, otherSubssections, other, convertChildren);
-                            task.Children.Add(First);
                         }
-                        else
-                        {
-                            First = ConvertTasktoAsposeTaskSectional(t.Children[i], proj, First, Duration, Dates, Costs, Percentages, IsSection, Work, SlackAndLevel, formatsAndmethods, otherSubssections, other, convertChildren);
-                        }
-
-                        First.ParentTask = task;
+                        PlaceTask(task, First, i);
+                        ConvertTasktoAsposeTaskSectional(t.Children[i], proj, First, Duration, Dates, Costs, Percentages, IsSection, Work, SlackAndLevel, formatsAndmethods, otherSubssections, other, convertChildren);
                     }
                 }
 
@@ -1309,6 +1301,21 @@ namespace TelraLix.Pr0ject.Utilities
             {
                 throw e;
             }
+        }
+
+        /// <summary>
+        /// Puts task at index under parent, taken from the parent it sat under, so that the
+        /// document follows the model's tree. Tasks the model no longer holds there end up after
+        /// the placed ones.
+        /// </summary>
+        private static void PlaceTask(Aspose.Tasks.Task parent, Aspose.Tasks.Task task, int index)
+        {
+            if (task.ParentTask != null)
+            {
+                task.ParentTask.Children.Remove(task);
+            }
+            parent.Children.Insert(index, task);
+            task.ParentTask = parent;
         }
 
         /// <summary>
