@@ -121,13 +121,23 @@ namespace ProjIO
         {
             foreach (Assignment assignment in Assignments)
             {
-                Task task = GetTaskByUID(assignment.TaskUID) ?? assignment.Task;
-                Resource resource = assignment.Resource ?? GetResourceByUID(assignment.ResourceUID);
+                Task task = TaskOf(assignment);
+                Resource resource = ResourceOf(assignment);
                 if (task != null && resource != null && !task.Resources.Contains(resource))
                 {
                     task.Resources.Add(resource);
                 }
             }
+        }
+
+        private Task TaskOf(Assignment assignment)
+        {
+            return GetTaskByUID(assignment.TaskUID) ?? assignment.Task;
+        }
+
+        private Resource ResourceOf(Assignment assignment)
+        {
+            return assignment.Resource ?? GetResourceByUID(assignment.ResourceUID);
         }
 
         /// <summary>
@@ -179,11 +189,11 @@ namespace ProjIO
         }
 
         /// <summary>
-        /// The task's assignments of the resource, matched as AddAssignedResources matches them.
+        /// The task's assignments of the resource, resolved as AddAssignedResources resolves them.
         /// </summary>
         private IEnumerable<Assignment> Assigned(Task task, Resource resource)
         {
-            return Assignments.Where(a => (GetTaskByUID(a.TaskUID) ?? a.Task) == task && (a.Resource ?? GetResourceByUID(a.ResourceUID)) == resource);
+            return Assignments.Where(a => TaskOf(a) == task && ResourceOf(a) == resource);
         }
 
         /// <summary>
