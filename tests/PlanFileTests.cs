@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -72,6 +73,7 @@ namespace Pr0ject.Tests
             Aspose.Tasks.Task design = new Aspose.Tasks.Task { Uid = 1, Id = 1, Name = "Design", Start = day, Finish = day.AddDays(3) };
             Aspose.Tasks.Task sketch = new Aspose.Tasks.Task { Uid = 2, Id = 2, Name = "Sketch", Start = day, Finish = day.AddDays(1), Duration = TimeSpan.FromHours(8) };
             Aspose.Tasks.Task build = new Aspose.Tasks.Task { Uid = 3, Id = 3, Name = "Build", Start = day.AddDays(3), Finish = day.AddDays(5) };
+            sketch.Baseline.Add(new Aspose.Tasks.TaskBaseline { TimephasedData = new List<Aspose.Tasks.TimephasedData> { new Aspose.Tasks.TimephasedData { Start = day, Finish = day.AddHours(8) } } });
             design.Children.Add(sketch);
             project.RootTask.Children.Add(design);
             project.RootTask.Children.Add(build);
@@ -107,6 +109,7 @@ namespace Pr0ject.Tests
             Assert.Equal("1.1", sketch.OutlineNumber);
             Assert.Same(design, sketch.Parent);
             Assert.Equal(TimeSpan.FromHours(24), sketch.Duration);
+            Assert.Equal(TimeSpan.FromHours(8), Assert.Single(Assert.Single(sketch.Baseline).TimephasedData).Duration);
 
             TaskLink link = Assert.Single(build.PredecessorLink);
             Assert.Equal(sketch.ID, link.PredecessorUID);

@@ -639,14 +639,17 @@ namespace TelraLix.Pr0ject
             SaveFile(true);
         }
 
-        private void SaveFile(bool SaveAs)
+        /// <summary>
+        /// Returns whether the plan was written, here or by SaveRetry.
+        /// </summary>
+        private bool SaveFile(bool SaveAs)
         {
             // Saving is refused unless the loaded license validates. A missing license file leaves
             // the default license in place, and the check fails.
             if (!license.Validate())
             {
                 System.Windows.MessageBox.Show(this, "Saving requires an upgrade to Standard edition.  Starting at $39.95, you can upgrade immediately by clicking the upgrade button", "Activate");
-                return;
+                return false;
             }
             string saveFileName = "";
             Boolean overwriteOriginal = false;
@@ -664,7 +667,7 @@ namespace TelraLix.Pr0ject
                 bool? result = saveDialog.ShowDialog();
 
                 if ((result != true))
-                    return;
+                    return false;
                 saveFileName = saveDialog.FileName;
                 NewFileName = saveFileName; //Store New FileName
 
@@ -693,14 +696,14 @@ namespace TelraLix.Pr0ject
                     switch (rsltMessageBox)
                     {
                         case MessageBoxResult.Cancel:
-                            return;
+                            return false;
                         case MessageBoxResult.Yes:
                             //Force a SAVE AS to handle any data loss
                                   bool? result = saveDialog.ShowDialog();
 
                                   if ((result != true))
                                   {
-                                      return;
+                                      return false;
                                   }
                                   else
                                   {
@@ -792,7 +795,7 @@ namespace TelraLix.Pr0ject
                         project.Save(saveFileName, Aspose.Tasks.Saving.SaveFileFormat.XLSX);
                         break;
                 }
-
+                return true;
             }         
             catch (Exception ex)
             {
@@ -800,7 +803,7 @@ namespace TelraLix.Pr0ject
                 // or to convert it. SaveRetry always starts again from the embedded template, so
                 // the retry never depends on the original file being readable. overwriteOriginal
                 // tells it whether the target was the original MPP.
-                SaveRetry(saveFileName, overwriteOriginal);
+                return SaveRetry(saveFileName, overwriteOriginal);
             }
             finally
             {
@@ -808,7 +811,7 @@ namespace TelraLix.Pr0ject
             }
         }
 
-        private void SaveRetry(string saveFileName, Boolean Save)
+        private bool SaveRetry(string saveFileName, Boolean Save)
         {
             try
             {
@@ -876,7 +879,7 @@ namespace TelraLix.Pr0ject
                         project.Save(saveFileName, Aspose.Tasks.Saving.SaveFileFormat.XLSX);
                         break;
                 }
-
+                return true;
             }
             catch (Exception ex)
             {
@@ -886,7 +889,7 @@ namespace TelraLix.Pr0ject
                 messageString += "\n\nException details:\n\n";
                 messageString += ex.Message;
                 System.Windows.MessageBox.Show(messageString);
-
+                return false;
             }
         }
         private void SaveProjIOXml(string filename)
@@ -950,10 +953,6 @@ namespace TelraLix.Pr0ject
             try
             {
                 Mouse.OverrideCursor = Cursors.Wait;
-                // OriginalFileName is set before the read is attempted. SaveFile uses it both to
-                // choose the target for a plain Save and to decide whether to warn about
-                // overwriting.
-                OriginalFileName = filename;
                 ProjIO.Project projioOpenProject;
 
                 // Read the file and store it in proj
@@ -982,6 +981,10 @@ namespace TelraLix.Pr0ject
                     MppLoaded = true;
                 }
 
+                // OriginalFileName is set only once the file has been read, so a failed open
+                // leaves the previous plan's Save target. SaveFile uses it both to choose the
+                // target for a plain Save and to decide whether to warn about overwriting.
+                OriginalFileName = filename;
                 return projioOpenProject;
 
             }
@@ -1042,15 +1045,16 @@ namespace TelraLix.Pr0ject
 
         private void removeColumns()
         {
-            // This removes any column headed "Resource Names" and any column mapped to "Add New
-            // Column".
-            for (int i = 0; i < PGannt.GanttGrid.Columns.Count; i++)
+            // This removes any column headed "Resource Names" or "Resources" (the one that
+            // AddResourceColumns inserted for the previous plan) and any column mapped to "Add New
+            // Column". It runs from the end, so a removal never shifts a column still to be read.
+            for (int i = PGannt.GanttGrid.Columns.Count - 1; i >= 0; i--)
             {
-                if (PGannt.GanttGrid.Columns[i].HeaderText == "Resource Names")
+                if (PGannt.GanttGrid.Columns[i].HeaderText == "Resource Names" || PGannt.GanttGrid.Columns[i].HeaderText == "Resources")
                 {
                     PGannt.GanttGrid.Columns.RemoveAt(i);
                 }
-                if (PGannt.GanttGrid.Columns[i].MappingName == "Add New Column")
+                else if (PGannt.GanttGrid.Columns[i].MappingName == "Add New Column")
                 {
                     PGannt.GanttGrid.Columns.RemoveAt(i);
                 }
@@ -1231,12 +1235,12 @@ namespace TelraLix.Pr0ject
                 {
                     ProjIO.Resource newRes = new ProjIO.Resource();
                     ProjIO.Assignment newAss = new ProjIO.Assignment();
-                    // Ids are taken as Count + 1. For example, 3 resources give ID and UID 4. This
-                    // assumes existing ids run from 1 to Count with no gaps.
-                    newRes.ID = _proj.Resources.Count + 1;
-                    newRes.UID = _proj.Resources.Count + 1;
+                    // Ids are taken one above the highest UID in use. For example, resources with
+                    // UIDs 1, 2 and 5 give ID and UID 6, so gaps left by deletions are never reused.
+                    newRes.ID = _proj.Resources.Select(r => r.UID).DefaultIfEmpty().Max() + 1;
+                    newRes.UID = newRes.ID;
                     newRes.Name = "<New Resource>";
-                    newAss.UID = _proj.Assignments.Count + 1;
+                    newAss.UID = _proj.Assignments.Select(a => a.UID).DefaultIfEmpty().Max() + 1;
 
                     if ((selectedTask != null))
                     {
@@ -1927,15 +1931,15 @@ namespace TelraLix.Pr0ject
         /// <param name="e"></param>
         private void btnNew_Click(object sender, RoutedEventArgs e)
         {
-            // Cancel keeps the current project. Yes saves through Save As before loading the blank
-            // project.
+            // Cancel keeps the current project. Yes saves through Save As, and loads the blank
+            // project only when that save wrote the current one.
             MessageBoxButton button = MessageBoxButton.YesNoCancel;
             MessageBoxResult rsltMessageBox = System.Windows.MessageBox.Show("All Changes will be Lost. Would you like to save the current Project before opening a new Project?", "All Changes will be lost", button);
 
             if(rsltMessageBox == MessageBoxResult.Yes)
             {
-                SaveFile(true);
-                loadfixedfile(true);
+                if (SaveFile(true))
+                    loadfixedfile(true);
             }
             else if(rsltMessageBox == MessageBoxResult.No)
             {
@@ -2092,11 +2096,12 @@ namespace TelraLix.Pr0ject
                     errCont = sr.ReadToEnd();
                 }
                 // "%0D%0A" is a URL-encoded CR LF, so the mail body begins with four line breaks,
-                // followed by the note and then the log contents.
+                // followed by the note and then the log contents, escaped so that characters such
+                // as & or # in the log do not end the body.
                 errCont = "%0D%0A" + "%0D%0A" + "%0D%0A" + "%0D%0A" +
                     "Errors you've encountered are autmatically included. " + "%0D%0A" +
                     "You may simply delete this information if you do not want to share this information. " + "%0D%0A" +
-                    errCont;
+                    Uri.EscapeDataString(errCont);
             }
             Process tstEmail = new Process();
             // The serial number is added to the subject only when the license is activated.

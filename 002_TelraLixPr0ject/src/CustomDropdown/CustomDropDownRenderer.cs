@@ -62,7 +62,10 @@ namespace TelraLix.Pr0ject.CustomDropdown
                 if (style.HasValueMember)
                     combobox.ListBoxPart.SelectedValuePath = style.ValueMember;
             }
+            // Taken off first, so repeated arranges leave one subscription of each.
+            uiElement.ListBoxPart.Loaded -= ListBoxPart_Loaded;
             uiElement.ListBoxPart.Loaded += ListBoxPart_Loaded;
+            uiElement.ListBoxPart.SelectionChanged -= OnComboBoxSelectionChanged;
             uiElement.ListBoxPart.SelectionChanged += OnComboBoxSelectionChanged;
         }
 
@@ -109,7 +112,7 @@ namespace TelraLix.Pr0ject.CustomDropdown
                             RaiseEditingComplete();
                         }
                         else
-                            return;
+                            continue;
                     }
                 }
             }

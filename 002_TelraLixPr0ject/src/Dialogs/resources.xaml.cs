@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -35,11 +36,12 @@ namespace TelraLix.Pr0ject.Dialogs
         private void AddResource_Click(object sender, RoutedEventArgs e)
         {
             ProjIO.Resource rsc = new ProjIO.Resource();
-            // UIDs start at 1: an empty list gives 1, three entries give 4. ID always equals UID.
+            // UIDs start at 1: an empty list gives 1, else one above the highest UID, so UIDs
+            // 1, 2 and 5 give 6. ID always equals UID.
             if (m_Resources.Count == 0)
                 rsc.UID = 1;
             else
-                rsc.UID = m_Resources.Count + 1;
+                rsc.UID = m_Resources.Max(r => r.UID) + 1;
 
             rsc.ID = rsc.UID;
             rsc.Name = "New Resource";

@@ -446,7 +446,7 @@ namespace TelraLix.Pr0ject.Utilities
             }
             if (r.StartVariance > DateTime.MinValue)
             {
-                projIOassign.StartVariance = r.StartVariance.GetHashCode();
+                projIOassign.StartVariance = r.StartVariance.Minutes;
             }
             if (r.Finish > DateTime.MinValue)
             {
@@ -528,7 +528,7 @@ namespace TelraLix.Pr0ject.Utilities
             foreach (Aspose.Tasks.WeekDay d in c.Days)
             {
                 ProjIO.WeekDay day = new ProjIO.WeekDay();
-                if (d.DayType == Aspose.Tasks.DayType.Monday)
+                if (d.DayType >= Aspose.Tasks.DayType.Monday && d.DayType <= Aspose.Tasks.DayType.Friday)
                 {
                     day.DayType = ProjIO.DayType.WorkingDay;
                 }
@@ -564,7 +564,7 @@ namespace TelraLix.Pr0ject.Utilities
             {
                 for (int i = 0; i < b.TimephasedData.Count; i++)
                 {
-                    ConvertTimephasedDatatoProjIOTimephasedDataType(b.TimephasedData[i]);
+                    tb.TimephasedData.Add(ConvertTimephasedDatatoProjIOTimephasedDataType(b.TimephasedData[i]));
                 }
             }
             tb.Work = ((Aspose.Tasks.Baseline)b).Work;

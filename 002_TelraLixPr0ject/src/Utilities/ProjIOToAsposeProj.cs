@@ -1378,9 +1378,10 @@ namespace TelraLix.Pr0ject.Utilities
             tn.Interim = b.Interim;
             tn.Start = b.Start;
 
+            tn.TimephasedData = new List<Aspose.Tasks.TimephasedData>();
             for (int i = 0; i < b.TimephasedData.Count; i++)
             {
-                ConvertProjIOTimephasedDataTypeToTimephasedData(b.TimephasedData[i]);
+                tn.TimephasedData.Add(ConvertProjIOTimephasedDataTypeToTimephasedData(b.TimephasedData[i]));
             }
 
             tn.Work = b.Work;
@@ -1515,6 +1516,11 @@ namespace TelraLix.Pr0ject.Utilities
                 case ProjIO.DurationFormat.ElapsedHourEstimated:
                     {
                         t = Aspose.Tasks.TimeUnitType.ElapsedHourEstimated;
+                        break;
+                    }
+                case ProjIO.DurationFormat.ElapsedMinute:
+                    {
+                        t = Aspose.Tasks.TimeUnitType.ElapsedMinute;
                         break;
                     }
                 case ProjIO.DurationFormat.ElapsedMinuteEstimated:
