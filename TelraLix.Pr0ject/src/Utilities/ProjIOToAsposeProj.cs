@@ -80,8 +80,8 @@ namespace TelraLix.Pr0ject.Utilities
                 // the index on the element that shifted into the removed slot.
                 for (int i = 0; i < project.RootTask.Children.Count; i++)
                 {
-                    ProjIO.Task First = projectFile.GetTaskByUID(project.RootTask.Children[i].Uid);
-                    if (First == null)
+                    ProjIO.Task modelTask = projectFile.GetTaskByUID(project.RootTask.Children[i].Uid);
+                    if (modelTask == null)
                     {
                         project.RootTask.Children.Remove(project.RootTask.Children[i]);
                         i--;
@@ -118,8 +118,7 @@ namespace TelraLix.Pr0ject.Utilities
                 {
                     res = project.GetResourceByUid(r.UID);
                 }
-                Aspose.Tasks.Resource Temp = ConvertResourcetoAsposeResource(r, res);
-                ResList.Add(Temp);
+                ResList.Add(ConvertResourcetoAsposeResource(r, res));
                 project.CalcResourceIds();
             }//end foreach
             // Resources must be in place before the assignments below, because the assignment
@@ -157,8 +156,8 @@ namespace TelraLix.Pr0ject.Utilities
                 // index aligned after each removal.
                 for (int i = 0; i < project.ResourceAssignments.Count; i++)
                 {
-                    ProjIO.Assignment First = projectFile.GetAssignmentByUID(project.ResourceAssignments[i].Uid);
-                    if (First == null)
+                    ProjIO.Assignment modelAssignment = projectFile.GetAssignmentByUID(project.ResourceAssignments[i].Uid);
+                    if (modelAssignment == null)
                     {
                         project.ResourceAssignments.Remove(project.ResourceAssignments[i]);
                         i--;
@@ -186,12 +185,10 @@ namespace TelraLix.Pr0ject.Utilities
             project.CreationDate = DateTime.Today;
             project.CurrentDate = DateTime.Today;
 
-            var d1 = projectFile.DaysPerMonth;
             project.DaysPerMonth = projectFile.DaysPerMonth;
             project.DefaultOvertimeRate = (float)projectFile.DefaultOvertimeRate;
             project.DefaultStandardRate = (float)projectFile.DefaultStandardRate;
             project.DurationFormat = Aspose.Tasks.TimeUnitType.Day;
-            var ec1 = projectFile.ExtendedCreationDate;
             project.ExtendedCreationDate = projectFile.ExtendedCreationDate;
 
             #region Project Dates
@@ -208,9 +205,7 @@ namespace TelraLix.Pr0ject.Utilities
             project.Manager = projectFile.Manager;
             project.MicrosoftProjectServerURL = projectFile.MicrosoftProjectServerURL;
 
-            var mpd1 = projectFile.MinutesPerDay;
             project.MinutesPerDay = projectFile.MinutesPerDay;
-            var mpd2 = projectFile.MinutesPerWeek;
             project.MinutesPerWeek = projectFile.MinutesPerWeek;
 
             project.MoveCompletedEndsBack = projectFile.MoveCompletedEndsBack;
@@ -222,14 +217,12 @@ namespace TelraLix.Pr0ject.Utilities
             project.AreNewTasksEffortDriven = projectFile.NewTasksEffortDriven;
             project.AreNewTasksEstimated = projectFile.NewTasksEstimated;
             project.RemoveFileProperties = projectFile.RemoveFileProperties;
-            Object revise = projectFile.Revision;
             project.Revision = projectFile.Revision;
             project.IsInsertedProjectsLikeSummary = projectFile.InsertedProjectsLikeSummary;
             project.CanSplitsInProgressTasks = projectFile.SplitsInProgressTasks;
             project.IsSpreadActualCost = projectFile.SpreadActualCost;
             project.IsSpreadPercentComplete = projectFile.SpreadPercentComplete;
 
-            var j = projectFile.StartDate;
 
 
             //Below code is to make sure Project Start Date never goes after Project Finish Date.
@@ -240,7 +233,6 @@ namespace TelraLix.Pr0ject.Utilities
                 project.FinishDate= project.StartDate.AddDays(1);
             }
 
-            var t1 = projectFile.StatusDate;
             project.StatusDate = projectFile.StatusDate;
 
             project.Subject = projectFile.Subject;
@@ -308,82 +300,65 @@ namespace TelraLix.Pr0ject.Utilities
         /// </summary>
         public static Aspose.Tasks.Resource ConvertResourcetoAsposeResource(ProjIO.Resource r, Aspose.Tasks.Resource res)
         {
-            Aspose.Tasks.Resource Temp;
+            Aspose.Tasks.Resource resource;
             if (res != null)
             {
-                Temp = res;
+                resource = res;
             }
             else
             {
-                Temp = new Aspose.Tasks.Resource();
+                resource = new Aspose.Tasks.Resource();
             }
-            Object d9 = r.ACWP;
-            Temp.Acwp = (float)r.ACWP;
-            Temp.AccrueAt = r.AccrueAt;
-            Temp.ActiveDirectoryGuid = r.ActiveDirectoryGUID;
-            Object d8 = r.ActualCost;
-            Temp.ActualCost = r.ActualCost;
-            Object dx1 = r.ActualOvertimeCost;
-            Temp.ActualOvertimeCost = r.ActualOvertimeCost;
-            Temp.ActualOvertimeWork = r.ActualOvertimeWork;
-            Temp.ActualWork = r.ActualWork;
-            Object dx2 = r.AvailableFrom;
-            Temp.AvailableFrom = r.AvailableFrom;
-            Object dx3 = r.AvailableTo;
-            Temp.AvailableTo = r.AvailableTo;
-            Object d7 = r.BCWP;
-            Temp.Bcwp = (float)r.BCWP;
-            Object d6 = r.BCWS;
-            Temp.Bcws = (float)r.BCWS;
+            resource.Acwp = (float)r.ACWP;
+            resource.AccrueAt = r.AccrueAt;
+            resource.ActiveDirectoryGuid = r.ActiveDirectoryGUID;
+            resource.ActualCost = r.ActualCost;
+            resource.ActualOvertimeCost = r.ActualOvertimeCost;
+            resource.ActualOvertimeWork = r.ActualOvertimeWork;
+            resource.ActualWork = r.ActualWork;
+            resource.AvailableFrom = r.AvailableFrom;
+            resource.AvailableTo = r.AvailableTo;
+            resource.Bcwp = (float)r.BCWP;
+            resource.Bcws = (float)r.BCWS;
             // Any booking type other than Proposed becomes Committed.
             if (r.BookingType == ProjIO.BookingType.Proposed)
             {
-                Temp.BookingType = Aspose.Tasks.BookingType.Proposed;
+                resource.BookingType = Aspose.Tasks.BookingType.Proposed;
             }
             else
             {
-                Temp.BookingType = Aspose.Tasks.BookingType.Committed;
+                resource.BookingType = Aspose.Tasks.BookingType.Committed;
             }
-            Object d5 = r.CV;
-            Temp.Cv = (float)r.CV;
-            Temp.CanLevel = r.CanLevel;
-            Temp.Code = r.Code;
-            Object d4 = r.Cost;
-            Temp.Cost = r.Cost;
-            Object dx4 = r.CostPerUse;
-            Temp.CostPerUse = r.CostPerUse;
-            Object d3 = r.CostVariance;
-            Temp.CostVariance = (float)r.CostVariance;
-            Object dx5 = r.CreationDate;
-            Temp.CreationDate = r.CreationDate;
-            Temp.EmailAddress = r.EmailAddress;
-            Object dx6 = r.Finish;
-            Temp.Finish = r.Finish;
-            Temp.Group = r.Group;
-            Temp.Hyperlink = r.Hyperlink;
-            Temp.HyperlinkAddress = r.HyperlinkAddress;
-            Temp.HyperlinkSubAddress = r.HyperlinkSubAddress;
-            Temp.IsGeneric = r.IsGeneric;
-            Temp.IsInactive = r.IsInactive;
-            Temp.IsEnterprise = r.IsEnterprise;
-            Temp.MaterialLabel = r.MaterialLabel;
-            Object d2 = r.MaxUnits;
-            Temp.MaxUnits = (float)r.MaxUnits;
-            Temp.NtAccount = r.NTAccount;
-            Temp.Name = r.Name;
-            Temp.NotesText = r.Notes;
-            Object dx7 = r.OvertimeCost;
-            Temp.OvertimeCost = r.OvertimeCost;
-            Temp.OvertimeRate = r.OvertimeRate;
-            Temp.OvertimeWork = r.OvertimeWork;
-            Object d1 = r.PeakUnits;
-            Temp.PeakUnits = (float)r.PeakUnits;
-            double dx8 = r.PercentWorkComplete;
-            Temp.PercentWorkComplete = r.PercentWorkComplete;
-            Temp.Phonetics = r.Phonetics;
+            resource.Cv = (float)r.CV;
+            resource.CanLevel = r.CanLevel;
+            resource.Code = r.Code;
+            resource.Cost = r.Cost;
+            resource.CostPerUse = r.CostPerUse;
+            resource.CostVariance = (float)r.CostVariance;
+            resource.CreationDate = r.CreationDate;
+            resource.EmailAddress = r.EmailAddress;
+            resource.Finish = r.Finish;
+            resource.Group = r.Group;
+            resource.Hyperlink = r.Hyperlink;
+            resource.HyperlinkAddress = r.HyperlinkAddress;
+            resource.HyperlinkSubAddress = r.HyperlinkSubAddress;
+            resource.IsGeneric = r.IsGeneric;
+            resource.IsInactive = r.IsInactive;
+            resource.IsEnterprise = r.IsEnterprise;
+            resource.MaterialLabel = r.MaterialLabel;
+            resource.MaxUnits = (float)r.MaxUnits;
+            resource.NtAccount = r.NTAccount;
+            resource.Name = r.Name;
+            resource.NotesText = r.Notes;
+            resource.OvertimeCost = r.OvertimeCost;
+            resource.OvertimeRate = r.OvertimeRate;
+            resource.OvertimeWork = r.OvertimeWork;
+            resource.PeakUnits = (float)r.PeakUnits;
+            resource.PercentWorkComplete = r.PercentWorkComplete;
+            resource.Phonetics = r.Phonetics;
             // Rates and timephased data are cleared before refilling, so a reused resource does
             // not accumulate entries across conversions.
-            Temp.Rates.Clear();
+            resource.Rates.Clear();
             for (int t = 0; t < r.Rates.Count; t++)
             {
                 bool isDef = false;
@@ -393,46 +368,42 @@ namespace TelraLix.Pr0ject.Utilities
                 { isDef = true; }
                 else
                 { isDef = false; }
-                Temp.Rates.Add(ConvertProjIOResourceRatetoRate(r.Rates[t], isDef));
+                resource.Rates.Add(ConvertProjIOResourceRatetoRate(r.Rates[t], isDef));
             }
-            Temp.RegularWork = r.RegularWork;
-            Object dx9 = r.RemainingCost;
-            Temp.RemainingCost = r.RemainingCost;
-            Object d0 = r.RemainingOvertimeCost;
-            Temp.RemainingOvertimeCost = r.RemainingOvertimeCost;
-            Temp.RemainingOvertimeWork = r.RemainingOvertimeWork;
-            Temp.RemainingWork = r.RemainingWork;
-            Object dx10 = r.SV;
-            Temp.Sv = (float)r.SV;
-            Temp.StandardRate = r.StandardRate;
-            object dx11 = r.Start;
-            Temp.Start = r.Start;
+            resource.RegularWork = r.RegularWork;
+            resource.RemainingCost = r.RemainingCost;
+            resource.RemainingOvertimeCost = r.RemainingOvertimeCost;
+            resource.RemainingOvertimeWork = r.RemainingOvertimeWork;
+            resource.RemainingWork = r.RemainingWork;
+            resource.Sv = (float)r.SV;
+            resource.StandardRate = r.StandardRate;
+            resource.Start = r.Start;
 
-            Temp.TimephasedData.Clear();
+            resource.TimephasedData.Clear();
 
             for (int t = 0; t < r.TimephasedData.Count; t++)
             {
-                Temp.TimephasedData.Add(ConvertProjIOTimephasedDataTypeToTimephasedData(r.TimephasedData[t]));
+                resource.TimephasedData.Add(ConvertProjIOTimephasedDataTypeToTimephasedData(r.TimephasedData[t]));
             }
 
             // A type matching none of these three keeps the resource's current Type.
             if (r.Type == ProjIO.ResourceType.Material)
             {
-                Temp.Type = Aspose.Tasks.ResourceType.Material;
+                resource.Type = Aspose.Tasks.ResourceType.Material;
             }
             if (r.Type == ProjIO.ResourceType.Work)
             {
-                Temp.Type = Aspose.Tasks.ResourceType.Work;
+                resource.Type = Aspose.Tasks.ResourceType.Work;
             }
             if (r.Type == ProjIO.ResourceType.Cost)
             {
-                Temp.Type = Aspose.Tasks.ResourceType.Cost;
+                resource.Type = Aspose.Tasks.ResourceType.Cost;
             }
-            Temp.Uid = r.UID;
-            Temp.Work = r.Work;
-            Temp.WorkGroup = r.WorkGroup;
-            Temp.WorkVariance = (float)r.WorkVariance;
-            return Temp;
+            resource.Uid = r.UID;
+            resource.Work = r.Work;
+            resource.WorkGroup = r.WorkGroup;
+            resource.WorkVariance = (float)r.WorkVariance;
+            return resource;
         }
 
         /// <summary>
@@ -445,64 +416,47 @@ namespace TelraLix.Pr0ject.Utilities
             if (!doMinimum)
             {
                 assignment.Acwp = (float)r.ACWP;
-                Object d10 = r.ActualCost;
                 assignment.ActualCost = r.ActualCost;
-                Object d9 = r.ActualFinish;
                 assignment.ActualFinish = r.ActualFinish;
-                Object d8 = r.ActualOvertimeCost;
                 assignment.ActualOvertimeCost = r.ActualOvertimeCost;
                 assignment.ActualOvertimeWork = r.ActualOvertimeWork;
-                Object d7 = r.ActualStart;
                 assignment.ActualStart = r.ActualStart;
                 assignment.ActualWork = r.ActualWork;
                 assignment.Bcwp = (float)r.BCWP;
                 assignment.Bcws = (float)r.BCWS;
-                Object d6 = r.BudgetCost;
                 assignment.BudgetCost = r.BudgetCost;
                 assignment.BudgetWork = r.BudgetWork;
                 assignment.Cv = (float)r.CV;
-                Object d5 = r.CostVariance;
                 assignment.CostVariance = (float)r.CostVariance;
-                Object d4 = r.CreationDate;
                 assignment.CreationDate = r.CreationDate;
-                Object d3 = r.Delay;
                 assignment.Hyperlink = r.Hyperlink;
                 assignment.HyperlinkAddress = r.HyperlinkAddress;
                 assignment.HyperlinkSubAddress = r.HyperlinkSubAddress;
-                Object d2 = r.LevelingDelay;
                 assignment.LevelingDelay = r.LevelingDelay;
                 assignment.LevelingDelayFormat = ConvertDurationFormat(r.LevelingDelayFormat);
                 assignment.LinkedFields = r.LinkedFields;
                 assignment.Notes = r.Notes;
-                Object d1 = r.OvertimeCost;
                 assignment.OvertimeCost = r.OvertimeCost;
                 assignment.OvertimeWork = r.OvertimeWork;
                 assignment.RegularWork = r.RegularWork;
-                Object d0 = r.RemainingCost;
                 assignment.RemainingCost = r.RemainingCost;
-                Object dx = r.RemainingOvertimeCost;
                 assignment.RemainingOvertimeCost = r.RemainingOvertimeCost;
                 assignment.RemainingOvertimeWork = r.RemainingOvertimeWork;
                 assignment.RemainingWork = r.RemainingWork;
                 assignment.ResponsePending = r.ResponsePending;
                 assignment.Sv = (float)r.SV;
-                Object dx1 = r.StartVariance;
                 assignment.StartVariance = r.StartVariance;
-                Object dx2 = r.Task.UID;
                 // Uid is written twice, and the second write with the assignment UID is the value
                 // that stays.
                 assignment.Uid = r.TaskUID;
                 assignment.Uid = r.UID;
-                Object dx3 = r.Units;
                 assignment.Units = (float)r.Units;
                 assignment.UpdateNeeded = r.UpdateNeeded;
                 assignment.Vac = (float)r.VAC;
-                Object dx4 = r.WorkVariance;
                 assignment.WorkVariance = (float)r.WorkVariance;
                 assignment.Confirmed = r.Confirmed;
             }
 
-            Object d11 = r.Finish;
             assignment.Finish = r.Finish;
 
 
@@ -518,9 +472,7 @@ namespace TelraLix.Pr0ject.Utilities
             }
 
 
-            Object d12 = r.Cost;
             assignment.Cost = r.Cost;
-            Object d13 = r.Start;
             assignment.Start = r.Start;
             assignment.Task = proj.GetTaskByUid(r.TaskUID);
             // The UID is always copied: with keepOriginals, an assignment without it is dropped.
@@ -626,30 +578,30 @@ namespace TelraLix.Pr0ject.Utilities
         /// </summary>
         public static void ConvertTaskLinktoAsposeTaskLink(ProjIO.TaskLink Link, int successorUID, Aspose.Tasks.Project proj)
         {
-            Aspose.Tasks.Task First = proj.GetTaskById(Link.PredecessorUID);
-            Aspose.Tasks.Task Second = proj.GetTaskByUid(successorUID);
+            Aspose.Tasks.Task predecessor = proj.GetTaskById(Link.PredecessorUID);
+            Aspose.Tasks.Task successor = proj.GetTaskByUid(successorUID);
 
 
             // The link starts as finish-to-start, which stays in effect if the model's type
             // matches none of the four below.
-            Aspose.Tasks.TaskLink TN = new Aspose.Tasks.TaskLink(First, Second, Aspose.Tasks.TaskLinkType.FS);
+            Aspose.Tasks.TaskLink taskLink = new Aspose.Tasks.TaskLink(predecessor, successor, Aspose.Tasks.TaskLinkType.FS);
             if (Link.Type == ProjIO.TaskLinkType.FF)
             {
-                TN.LinkType = Aspose.Tasks.TaskLinkType.FF;
+                taskLink.LinkType = Aspose.Tasks.TaskLinkType.FF;
             }
             else if (Link.Type == ProjIO.TaskLinkType.FS)
             {
-                TN.LinkType = Aspose.Tasks.TaskLinkType.FS;
+                taskLink.LinkType = Aspose.Tasks.TaskLinkType.FS;
             }
             else if (Link.Type == ProjIO.TaskLinkType.SF)
             {
-                TN.LinkType = Aspose.Tasks.TaskLinkType.SF;
+                taskLink.LinkType = Aspose.Tasks.TaskLinkType.SF;
             }
             else if (Link.Type == ProjIO.TaskLinkType.SS)
             {
-                TN.LinkType = Aspose.Tasks.TaskLinkType.SS;
+                taskLink.LinkType = Aspose.Tasks.TaskLinkType.SS;
             }
-            TN.LinkLag = Link.LinkLag;
+            taskLink.LinkLag = Link.LinkLag;
 
 
             #region Format
@@ -658,12 +610,12 @@ namespace TelraLix.Pr0ject.Utilities
             // default lag format.
             if (LagFormat != ProjIO.DurationFormat.None)
             {
-                TN.LagFormat = ConvertDurationFormat(LagFormat);
+                taskLink.LagFormat = ConvertDurationFormat(LagFormat);
             }
             #endregion
 
 
-            proj.TaskLinks.Add(TN);
+            proj.TaskLinks.Add(taskLink);
         }
 
         /// <summary>
@@ -696,25 +648,15 @@ namespace TelraLix.Pr0ject.Utilities
             try
             {
 
-                Object d80 = t.ACWP;
                 task.Acwp = (float)t.ACWP;
-                var d79 = t.ActualCost;
                 task.ActualCost = t.ActualCost;
-                var d78 = t.ActualDuration;
                 task.ActualDuration = t.ActualDuration;
-                var d77 = t.ActualFinish;
                 task.ActualFinish = t.ActualFinish;
-                var d76 = t.ActualOvertimeCost;
                 task.ActualOvertimeCost = t.ActualOvertimeCost;
-                var d75 = t.ActualOvertimeWork;
                 task.ActualOvertimeWork = t.ActualOvertimeWork;
-                object d74 = t.ActualStart;
                 task.ActualStart = t.ActualStart;
-                var d73 = t.ActualWork;
                 task.ActualWork = t.ActualWork;
-                object d72 = t.BCWP;
                 task.Bcwp = (float)t.BCWP;
-                object d71 = t.BCWS;
                 task.Bcws = (float)t.BCWS;
 
                 #region Baseline
@@ -727,7 +669,6 @@ namespace TelraLix.Pr0ject.Utilities
                 }
                 #endregion
 
-                var d70 = t.CalendarUID;
                 // The calendar Uid is written only when the task already has a calendar. No
                 // calendar is attached here.
                 if (task.Calendar != null)
@@ -737,14 +678,10 @@ namespace TelraLix.Pr0ject.Utilities
 
 
 
-                var d69 = t.CV;
                 task.Cv = (float)t.CV;
                 task.Contact = t.Contact;
-                var d68 = t.Cost;
                 task.Cost = t.Cost;
-                var d67 = t.CreateDate;
                 task.CreateDate = t.CreateDate;
-                var d66 = t.Deadline;
                 task.Deadline = t.Deadline;
 
 
@@ -755,9 +692,7 @@ namespace TelraLix.Pr0ject.Utilities
                 #endregion
 
                 #region Dates
-                object d64 = t.EarlyFinish;
                 task.EarlyFinish = t.EarlyFinish;
-                object d65 = t.EarlyStart;
                 task.EarlyStart = t.EarlyStart;
                 #endregion
 
@@ -775,12 +710,9 @@ namespace TelraLix.Pr0ject.Utilities
                 #endregion
 
                 task.ExternalTaskProject = t.ExternalTaskProject;
-                var d63 = t.Finish;
                 task.Finish = t.Finish;
-                var d62 = t.FinishSlack;
                 task.FinishSlack = t.FinishSlack;
                 task.FinishVariance = t.FinishVariance;
-                object d60 = t.FixedCost;
                 task.FixedCost = (float)t.FixedCost;
 
                 #region Fixed Cost Accrual
@@ -811,7 +743,6 @@ namespace TelraLix.Pr0ject.Utilities
                 task.IsLevelAssignments = t.LevelAssignments;
                 task.IsRecurring = t.IsRecurring;
                 task.Id = t.ID;
-                var o = t.UID;
                 task.Uid = t.UID;
                 task.CanLevelingSplit = t.LevelingCanSplit;
                 task.LevelingDelay = t.LevelingDelay;
@@ -837,41 +768,28 @@ namespace TelraLix.Pr0ject.Utilities
                 task.Notes = t.Notes;
 
                 #region Outline Code
-                var d58 = t.OutlineLevel;
                 task.OutlineLevel = t.OutlineLevel;
                 #endregion
 
                 task.OutlineNumber = t.OutlineNumber;
-                var d57 = t.OvertimeCost;
                 task.OvertimeCost = t.OvertimeCost;
-                var d56 = t.OvertimeWork;
                 task.OvertimeWork = t.OvertimeWork;
-                var d55 = t.PercentComplete;
                 task.PercentComplete = t.PercentComplete;
-                var d54 = t.PercentWorkComplete;
                 task.PercentWorkComplete = t.PercentWorkComplete;
-                var d53 = t.PhysicalPercentComplete;
                 task.PhysicalPercentComplete = t.PhysicalPercentComplete;
                 task.PreLeveledFinish = t.PreLeveledFinish;
                 task.PreLeveledStart = t.PreLeveledStart;
                 task.Priority = t.Priority;
-                var d52 = t.RegularWork;
                 task.RegularWork = t.RegularWork;
 
                 #region Remaining Values
-                var d51 = t.RemainingCost;
                 task.RemainingCost = t.RemainingCost;
-                var d50 = t.RemainingDuration;
                 task.RemainingDuration = t.RemainingDuration;
-                var d49 = t.RemainingOvertimeCost;
                 task.RemainingOvertimeCost = t.RemainingOvertimeCost;
-                var d48 = t.RemainingOvertimeWork;
                 task.RemainingOvertimeWork = t.RemainingOvertimeWork;
-                var d47 = t.RemainingWork;
                 task.RemainingWork = t.RemainingWork;
                 #endregion
 
-                var d46 = t.Resume;
                 task.Resume = t.Resume;
 
                 task.Start = t.Start;
@@ -881,18 +799,15 @@ namespace TelraLix.Pr0ject.Utilities
                 {
                     task.Finish = task.Start.AddDays(1);
                 }
-                var dd = task.Duration;
 
                 task.StartSlack = t.StartSlack;
                 task.StartVariance = t.StartVariance;
-                var d45 = t.Stop;
                 task.Stop = t.Stop;
                 task.SubprojectName = t.SubprojectName;
                 task.TotalSlack = t.TotalSlack;
                 task.Uid = t.UID;
                 task.Wbs = t.WBS;
                 task.WbsLevel = t.WBSLevel;
-                var d44 = t.Work;
                 task.Work = t.Work;
                 task.WorkVariance = (float)t.WorkVariance;
 
@@ -900,21 +815,21 @@ namespace TelraLix.Pr0ject.Utilities
                 {
                     for (int i = 0; i < t.Children.Count; i++)
                     {
-                        Aspose.Tasks.Task First = proj.GetTaskByUid(t.Children[i].UID);
-                        if (First == null)
+                        Aspose.Tasks.Task child = proj.GetTaskByUid(t.Children[i].UID);
+                        if (child == null)
                         {
-                            First = new Aspose.Tasks.Task();
-                            First = ConvertTasktoAsposeTask(t.Children[i], proj, First, convertChildren);
-                            task.Children.Add(First);
+                            child = new Aspose.Tasks.Task();
+                            child = ConvertTasktoAsposeTask(t.Children[i], proj, child, convertChildren);
+                            task.Children.Add(child);
                         }
                         else
                         {
-                            First = ConvertTasktoAsposeTask(t.Children[i], proj, First, convertChildren);
+                            child = ConvertTasktoAsposeTask(t.Children[i], proj, child, convertChildren);
                         }
 
                         // An existing child is updated where it sits; only new children are
                         // appended here. ParentTask is set in both cases.
-                        First.ParentTask = task;
+                        child.ParentTask = task;
                     }
                 }
                 return task;
@@ -935,19 +850,15 @@ namespace TelraLix.Pr0ject.Utilities
             {
                 if (Percentages)
                 {
-                    var d55 = t.PercentComplete;
                     // Percent complete is set through SetPercentComplete here. The always-applied
                     // block below also assigns the PercentComplete property.
                     task.SetPercentComplete(t.PercentComplete);
-                    var d54 = t.PercentWorkComplete;
                     task.PercentWorkComplete = t.PercentWorkComplete;
-                    var d53 = t.PhysicalPercentComplete;
                     task.PhysicalPercentComplete = t.PhysicalPercentComplete;
                 }
                 if (Duration)
                 {
                     #region Duration and Format
-                    var d78 = t.ActualDuration;
                     task.ActualDuration = t.ActualDuration;
                     task.Duration = t.Duration;
                     try
@@ -959,7 +870,6 @@ namespace TelraLix.Pr0ject.Utilities
                     }
 
 
-                    var d50 = t.RemainingDuration;
                     task.RemainingDuration = t.RemainingDuration;
                     #endregion
 
@@ -968,23 +878,15 @@ namespace TelraLix.Pr0ject.Utilities
                 {
                     #region Dates
 
-                    object d77 = t.ActualFinish;
                     task.ActualFinish = t.ActualFinish;
-                    object d74 = t.ActualStart;
                     task.ActualStart = t.ActualStart;
-                    object d64 = t.EarlyFinish;
                     task.EarlyFinish = t.EarlyFinish;
-                    object d65 = t.EarlyStart;
                     task.EarlyStart = t.EarlyStart;
-                    var d67 = t.CreateDate;
                     task.CreateDate = t.CreateDate;
-                    var d66 = t.Deadline;
                     task.Deadline = t.Deadline;
-                    var d63 = t.Finish;
                     task.Finish = t.Finish;
                     task.PreLeveledFinish = t.PreLeveledFinish;
                     task.PreLeveledStart = t.PreLeveledStart;
-                    var d46 = t.Resume;
                     task.Resume = t.Resume;
                     task.Start = t.Start;
                     //Below code is to make sure Task Start never goes after task Finish.
@@ -994,43 +896,31 @@ namespace TelraLix.Pr0ject.Utilities
                         // 08:00 start gets a 17:00 finish.
                         task.Finish = task.Start.AddHours(9);
                     }
-                    var d45 = t.Stop;
                     task.Stop = t.Stop;
                     #endregion
                 }
                 if (Costs)
                 {
                     #region Earned Value
-                    object d80 = t.ACWP;
                     task.Acwp = (float)t.ACWP;
-                    var d69 = t.CV;
                     task.Cv = (float)t.CV;
-                    var d79 = t.ActualCost;
                     task.ActualCost = t.ActualCost;
-                    var d76 = t.ActualOvertimeCost;
                     task.ActualOvertimeCost = t.ActualOvertimeCost;
-                    object d72 = t.BCWP;
                     task.Bcwp = (float)t.BCWP;
-                    var d71 = t.BCWS;
                     task.Bcws = (float)t.BCWS;
                     #endregion
 
                     #region Cost
-                    var d68 = t.Cost;
                     task.Cost = t.Cost;
-                    var d57 = t.OvertimeCost;
                     task.OvertimeCost = t.OvertimeCost;
                     #endregion
 
                     #region Fixed Cost
-                    object d60 = t.FixedCost;
                     task.FixedCost = (float)t.FixedCost;
                     #endregion
 
                     #region Remaining Cost
-                    var d51 = t.RemainingCost;
                     task.RemainingCost = t.RemainingCost;
-                    var d49 = t.RemainingOvertimeCost;
                     task.RemainingOvertimeCost = t.RemainingOvertimeCost;
                     #endregion
 
@@ -1051,31 +941,23 @@ namespace TelraLix.Pr0ject.Utilities
                 if (Work)
                 {
                     #region Actual
-                    var d75 = t.ActualOvertimeWork;
                     task.ActualOvertimeWork = t.ActualOvertimeWork;
-                    var d73 = t.ActualWork;
                     task.ActualWork = t.ActualWork;
                     #endregion
                     #region Overtime
-                    var d56 = t.OvertimeWork;
                     task.OvertimeWork = t.OvertimeWork;
                     #endregion
-                    var d44 = t.Work;
                     task.Work = t.Work;
 
                     #region Remaining
-                    var d48 = t.RemainingOvertimeWork;
                     task.RemainingOvertimeWork = t.RemainingOvertimeWork;
-                    var d47 = t.RemainingWork;
                     task.RemainingWork = t.RemainingWork;
-                    var d52 = t.RegularWork;
                     task.RegularWork = t.RegularWork;
                     #endregion
                 }
                 if (SlackAndLevel)
                 {
                     #region Slack
-                    var d62 = t.FinishSlack;
                     task.FinishSlack = t.FinishSlack;
                     #endregion
 
@@ -1153,7 +1035,6 @@ namespace TelraLix.Pr0ject.Utilities
                 if (other)
                 {
                     #region Other
-                    var d70 = t.CalendarUID;
                     if (task.Calendar != null)
                     {
                         task.Calendar.Uid = t.CalendarUID;
@@ -1226,10 +1107,9 @@ namespace TelraLix.Pr0ject.Utilities
                 {
                     if (task.Duration != t.Duration)
                     {
-                        var ZeroTimeSpan = new TimeSpan(0);
-                        task.Duration = ZeroTimeSpan;
-                        task.ManualDuration = ZeroTimeSpan;
-                        task.RemainingDuration = ZeroTimeSpan;
+                        task.Duration = TimeSpan.Zero;
+                        task.ManualDuration = TimeSpan.Zero;
+                        task.RemainingDuration = TimeSpan.Zero;
                     }
 
                     task.Start = t.Start;
@@ -1244,17 +1124,17 @@ namespace TelraLix.Pr0ject.Utilities
                     task.DurationFormat = Aspose.Tasks.TimeUnitType.Day;
 
                     //Reverse 8HR/Day 5 Days Per Week
-                    var TemTimeSpan = new TimeSpan((t.Duration.Ticks / 3));
+                    var workingDuration = new TimeSpan(t.Duration.Ticks / 3);
                     // The source duration is divided by 3, so 24-hour days become 8-hour working
                     // days. A source Duration of 72 hours becomes 24 hours, which is 3 working
                     // days of 8 hours. Integer division drops any leftover tick. Duration,
                     // ManualDuration and RemainingDuration are written only when the result
                     // differs from the current Duration.
-                    if (task.Duration != TemTimeSpan)
+                    if (task.Duration != workingDuration)
                     {
-                        task.Duration = TemTimeSpan;
-                        task.ManualDuration = TemTimeSpan;
-                        task.RemainingDuration = TemTimeSpan;
+                        task.Duration = workingDuration;
+                        task.ManualDuration = workingDuration;
+                        task.RemainingDuration = workingDuration;
                     }
 
                     // This writes to the source ProjIO task, not only the target. After a
@@ -1284,13 +1164,13 @@ namespace TelraLix.Pr0ject.Utilities
                     {
                         // The lookup by Uid spans the whole document. An existing child, like a
                         // new one, is placed under this task at the model's position, then updated.
-                        Aspose.Tasks.Task First = proj.GetTaskByUid(t.Children[i].UID);
-                        if (First == null)
+                        Aspose.Tasks.Task child = proj.GetTaskByUid(t.Children[i].UID);
+                        if (child == null)
                         {
-                            First = new Aspose.Tasks.Task();
+                            child = new Aspose.Tasks.Task();
                         }
-                        PlaceTask(task, First, i);
-                        ConvertTasktoAsposeTaskSectional(t.Children[i], proj, First, Duration, Dates, Costs, Percentages, IsSection, Work, SlackAndLevel, formatsAndmethods, otherSubssections, other, convertChildren);
+                        PlaceTask(task, child, i);
+                        ConvertTasktoAsposeTaskSectional(t.Children[i], proj, child, Duration, Dates, Costs, Percentages, IsSection, Work, SlackAndLevel, formatsAndmethods, otherSubssections, other, convertChildren);
                     }
                 }
 
@@ -1327,8 +1207,8 @@ namespace TelraLix.Pr0ject.Utilities
         {
             for (int i = 0; i < task.Children.Count; i++)
             {
-                ProjIO.Task First = project.GetTaskByUID(task.Children[i].Uid);
-                if (First == null)
+                ProjIO.Task modelTask = project.GetTaskByUID(task.Children[i].Uid);
+                if (modelTask == null)
                 {
                     task.Children.Remove(task.Children[i]);
                     i--;
