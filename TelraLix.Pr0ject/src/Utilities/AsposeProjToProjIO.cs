@@ -48,12 +48,10 @@ namespace TelraLix.Pr0ject.Utilities
             }
 
 
-            ProjIO.Resource r2;
             ObservableCollection<ProjIO.Resource> projResourceObservable = new ObservableCollection<ProjIO.Resource>();
             foreach (Aspose.Tasks.Resource r in projectFile.Resources)
             {
-                r2 = ConvertResourcetoProjIoResource(r);
-                projResourceObservable.Add(r2);
+                projResourceObservable.Add(ConvertResourcetoProjIoResource(r));
             }
 
             p.Resources = projResourceObservable;
@@ -63,7 +61,6 @@ namespace TelraLix.Pr0ject.Utilities
             // assignment gets its own resource copy.
             for (int i = 0; i < projectFile.ResourceAssignments.Count; i++)
             {
-                ProjIO.Assignment projIOassgin = new ProjIO.Assignment();
                 p.Assignments.Add(ConvertAssigntoProjIoAssign(projectFile.ResourceAssignments[i], p));
             }
 
@@ -404,7 +401,7 @@ namespace TelraLix.Pr0ject.Utilities
             }
             // This cast maps by numeric value, so it holds only while both RateScale enums keep
             // the same underlying integers in the same order.
-            projIOassign.RateScale = (ProjIO.RateScale)(int)(r.RateScale);
+            projIOassign.RateScale = (ProjIO.RateScale)r.RateScale;
             projIOassign.RegularWork = r.RegularWork;
             if (r.RemainingCost > 0)
             {
@@ -542,23 +539,19 @@ namespace TelraLix.Pr0ject.Utilities
             return cal;
         }
 
-        /// <summary>
-        /// The casts reach members declared on Aspose.Tasks.Baseline, which TaskBaseline derives
-        /// from.
-        /// </summary>
         public static ProjIO.TaskBaseline ConvertBaselinetoProjIOBaseline(Aspose.Tasks.TaskBaseline b)
         {
             ProjIO.TaskBaseline tb = new ProjIO.TaskBaseline();
-            tb.BCWP = (float)((Aspose.Tasks.Baseline)b).Bcwp;
-            tb.BCWS = (float)((Aspose.Tasks.Baseline)b).Bcws;
-            tb.Cost = ((Aspose.Tasks.Baseline)b).Cost;
+            tb.BCWP = (float)b.Bcwp;
+            tb.BCWS = (float)b.Bcws;
+            tb.Cost = b.Cost;
             tb.Duration = b.Duration;
             tb.DurationFormat = ConvertDurationFormat(b.DurationFormat);
             tb.EstimatedDuration = b.EstimatedDuration;
             tb.Finish = b.Finish;
             tb.FixedCost = (float)b.FixedCost;
             tb.Interim = b.Interim;
-            tb.Number = (int)((Aspose.Tasks.Baseline)b).BaselineNumber;
+            tb.Number = (int)b.BaselineNumber;
             tb.Start = b.Start;
             if (b.TimephasedData != null)
             {
@@ -567,7 +560,7 @@ namespace TelraLix.Pr0ject.Utilities
                     tb.TimephasedData.Add(ConvertTimephasedDatatoProjIOTimephasedDataType(b.TimephasedData[i]));
                 }
             }
-            tb.Work = ((Aspose.Tasks.Baseline)b).Work;
+            tb.Work = b.Work;
             return tb;
         }
         public static ProjIO.ExtendedAttributesBase ConvertExtendedAttribtoProjIOExtendedAttribBase(Aspose.Tasks.ExtendedAttribute e)
@@ -628,32 +621,31 @@ namespace TelraLix.Pr0ject.Utilities
         /// </summary>
         public static ProjIO.TimephasedDataTypeUnit ConvertTimeUnitTypeProjIOTimephasedDataTypeUnit(TimeUnitType t)
         {
-            ProjIO.TimephasedDataTypeUnit ProjektTimeUnit = ProjIO.TimephasedDataTypeUnit.Hour;
+            ProjIO.TimephasedDataTypeUnit unit = ProjIO.TimephasedDataTypeUnit.Hour;
 
-            TimeUnitType typeProj = t;
-            switch (typeProj)
+            switch (t)
             {
                 case TimeUnitType.Day:
-                    ProjektTimeUnit = ProjIO.TimephasedDataTypeUnit.Day;
+                    unit = ProjIO.TimephasedDataTypeUnit.Day;
                     break;
                 case TimeUnitType.Hour:
-                    ProjektTimeUnit = ProjIO.TimephasedDataTypeUnit.Hour;
+                    unit = ProjIO.TimephasedDataTypeUnit.Hour;
                     break;
                 case TimeUnitType.Minute:
-                    ProjektTimeUnit = ProjIO.TimephasedDataTypeUnit.Minute;
+                    unit = ProjIO.TimephasedDataTypeUnit.Minute;
                     break;
                 case TimeUnitType.Month:
-                    ProjektTimeUnit = ProjIO.TimephasedDataTypeUnit.Month;
+                    unit = ProjIO.TimephasedDataTypeUnit.Month;
                     break;
                 case TimeUnitType.Week:
-                    ProjektTimeUnit = ProjIO.TimephasedDataTypeUnit.Week;
+                    unit = ProjIO.TimephasedDataTypeUnit.Week;
                     break;
                 case TimeUnitType.NullEstimated:
-                    ProjektTimeUnit = ProjIO.TimephasedDataTypeUnit.EMaterialUnits;
+                    unit = ProjIO.TimephasedDataTypeUnit.EMaterialUnits;
                     break;
             }
 
-            return ProjektTimeUnit;
+            return unit;
 
         }
 
@@ -664,8 +656,7 @@ namespace TelraLix.Pr0ject.Utilities
         public static DurationFormat ConvertDurationFormat(TimeUnitType t)
         {
             DurationFormat dF = DurationFormat.Undefined;
-            TimeUnitType dFp = t;
-            switch (dFp)
+            switch (t)
             {
                 case TimeUnitType.Undefined:
                     dF = DurationFormat.Undefined;
@@ -888,7 +879,7 @@ namespace TelraLix.Pr0ject.Utilities
                 }
                 selTask.FinishVariance = t.FinishVariance;
                 // A value outside decimal's range throws OverflowException.
-                selTask.FixedCost = (decimal)(double)t.FixedCost;
+                selTask.FixedCost = (decimal)t.FixedCost;
                 // An accrual type other than these three leaves the ProjIO default.
                 if (t.FixedCostAccrual == CostAccrualType.Prorated)
                 {
@@ -921,7 +912,7 @@ namespace TelraLix.Pr0ject.Utilities
                 }
                 selTask.IsManual = t.IsManual;
                 // ManualDuration is kept as text, in the form produced by ToString.
-                selTask.ManualDuration = (t.ManualDuration).ToString();
+                selTask.ManualDuration = t.ManualDuration.ToString();
                 selTask.Name = t.Name;
                 selTask.Notes = t.NotesText;
                 for (int i = 0; i < t.OutlineCode.Count; i++)
@@ -989,12 +980,7 @@ namespace TelraLix.Pr0ject.Utilities
         /// </summary>
         public static string TimeSpanDurationToString(TimeSpan duration)
         {
-            string thisDurationString;
-            thisDurationString = "PT" + (int)duration.TotalHours + "H" +
-                System.Convert.ToInt32((double)(duration.Minutes)) + "M" +
-                System.Convert.ToInt32((double)(duration.Seconds)) + "S";
-
-            return thisDurationString;
+            return "PT" + (int)duration.TotalHours + "H" + duration.Minutes + "M" + duration.Seconds + "S";
         }
       
         /// <summary>
@@ -1003,8 +989,7 @@ namespace TelraLix.Pr0ject.Utilities
         /// </summary>
         public static TimeSpan TimeSpanFromMPXduration(double time)
         {
-            TimeSpan dur = TimeSpan.FromMilliseconds(time);
-            return dur;
+            return TimeSpan.FromMilliseconds(time);
         }
     }
 }
