@@ -894,8 +894,6 @@ namespace TelraLix.Pr0ject
         }
         private void SaveProjIOXml(string filename)
         {
-            //just in case we need info from the serializer in the future
-            projectUtil fixit = new projectUtil();
             // Link ids are converted on the clone, not on _proj, so the live project the grid is
             // bound to keeps its link ids.
             var clonedProject = (ProjIO.Project)_proj.SerialClone();
@@ -1101,13 +1099,13 @@ namespace TelraLix.Pr0ject
              
             // This is another Resource Column with the right dropboxes.
 
-            Syncfusion.Windows.Controls.Grid.GridTreeColumn customCharColum3 = new Syncfusion.Windows.Controls.Grid.GridTreeColumn()
+            Syncfusion.Windows.Controls.Grid.GridTreeColumn resourceNamesColumn = new Syncfusion.Windows.Controls.Grid.GridTreeColumn()
             {
                 MappingName = "Resources",
                 HeaderText = "Resources dd",
                 Width = 100
             };
-            customCharColum3.StyleInfo = new Syncfusion.Windows.Controls.Grid.GridStyleInfo
+            resourceNamesColumn.StyleInfo = new Syncfusion.Windows.Controls.Grid.GridStyleInfo
             {
                 CellType = "CustomResource",
                 
@@ -1133,10 +1131,10 @@ namespace TelraLix.Pr0ject
                 {
                     SetSelectedTask();
                 }
-                ProjIO.Task tstNewTask = new ProjIO.Task();
-                tstNewTask.Name = "<New Task>";
-                tstNewTask.IsActive = true;
-                _proj.AssignDefaultTaskInfo(tstNewTask);
+                ProjIO.Task newTask = new ProjIO.Task();
+                newTask.Name = "<New Task>";
+                newTask.IsActive = true;
+                _proj.AssignDefaultTaskInfo(newTask);
 
                 if (selectedTask != null)
                 {
@@ -1148,32 +1146,32 @@ namespace TelraLix.Pr0ject
                         {
                             this.selectedIndex = 1;
                         }
-                        tstNewTask.Start = selectedTask.Start;
-                        tstNewTask.Finish = selectedTask.Finish;
-                        _proj.RootTask.Children.Insert(this.selectedIndex, tstNewTask);
+                        newTask.Start = selectedTask.Start;
+                        newTask.Finish = selectedTask.Finish;
+                        _proj.RootTask.Children.Insert(this.selectedIndex, newTask);
                     }
                     else if (selectedTask.Parent != null)
                     {
-                        tstNewTask.Start = selectedTask.Start;
-                        tstNewTask.Finish = selectedTask.Finish;
-                        selectedTask.Parent.Children.Insert(this.selectedIndex, tstNewTask);
+                        newTask.Start = selectedTask.Start;
+                        newTask.Finish = selectedTask.Finish;
+                        selectedTask.Parent.Children.Insert(this.selectedIndex, newTask);
                     }
                     else
                     {
                         // With no usable parent, the task starts and finishes at 08:00 today and
                         // has zero length. For example, a click at 14:30 gives 08:00 to 08:00 on
                         // the same day.
-                        tstNewTask.Start = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 8, 0, 0);
-                        tstNewTask.Finish = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 8, 0, 0);
-                        _proj.RootTask.Children.Add(tstNewTask);
+                        newTask.Start = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 8, 0, 0);
+                        newTask.Finish = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 8, 0, 0);
+                        _proj.RootTask.Children.Add(newTask);
                     }
                 }
                 else
                 {
-                    tstNewTask.Start = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 8, 0, 0);
-                    tstNewTask.Finish = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 8, 0, 0);
+                    newTask.Start = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 8, 0, 0);
+                    newTask.Finish = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 8, 0, 0);
 
-                    _proj.RootTask.Children.Add(tstNewTask);
+                    _proj.RootTask.Children.Add(newTask);
                 }
 
                 // When calcIDs is false the caller has to fix the structure itself. loadfixedfile
@@ -1401,12 +1399,12 @@ namespace TelraLix.Pr0ject
                 {
                     //We are one level deep, moving from subtask to root task
                     
-                    int tmpIdx = _proj.GetIndex(selectedTask.Parent);
-                    Task tmpTask = selectedTask.Parent;
-                    tmpTask.Children.Remove(selectedTask);
+                    int parentIndex = _proj.GetIndex(selectedTask.Parent);
+                    Task parent = selectedTask.Parent;
+                    parent.Children.Remove(selectedTask);
                     // The task goes directly after its former parent. For example, a parent at
                     // index 2 puts the task at index 3.
-                    _proj.RootTask.Children.Insert(tmpIdx + 1, selectedTask);
+                    _proj.RootTask.Children.Insert(parentIndex + 1, selectedTask);
                     // This relies on the first root child having the root task as its Parent. At
                     // least one root child exists here, because the task was just inserted.
                     selectedTask.Parent = _proj.RootTask.Children[0].Parent;
@@ -1418,14 +1416,14 @@ namespace TelraLix.Pr0ject
                 else if ((selectedTask.Parent.Parent != null))
                 {
                     //We're more than one level deep
-                    int tmpIdx = _proj.GetIndex(selectedTask.Parent);
-                    Task tmpTask = selectedTask.Parent.Parent;
-                    Task tmpTask2 = selectedTask.Parent;
+                    int parentIndex = _proj.GetIndex(selectedTask.Parent);
+                    Task grandparent = selectedTask.Parent.Parent;
+                    Task parent = selectedTask.Parent;
                    if ((selectedTask.Parent.Parent != null))
                     {
-                        tmpTask2.Children.Remove(selectedTask);
-                        tmpTask.Children.Insert(tmpIdx + 1, selectedTask);
-                        selectedTask.Parent = tmpTask;
+                        parent.Children.Remove(selectedTask);
+                        grandparent.Children.Insert(parentIndex + 1, selectedTask);
+                        selectedTask.Parent = grandparent;
                         ProjIO.StructureUtil.fixStructure(_proj);
                     }
                     else
@@ -1452,13 +1450,13 @@ namespace TelraLix.Pr0ject
                   if ((selectedIndex > 0))
                     {
                         //so there is going to be a child after which we are adding.
-                        Task dNewParent = selectedTask.Parent.Children[selectedIndex - 1];
+                        Task newParent = selectedTask.Parent.Children[selectedIndex - 1];
                         Task origParent = selectedTask.Parent;
                         origParent.Children.Remove(selectedTask);
-                        dNewParent.Children.Add(selectedTask);
+                        newParent.Children.Add(selectedTask);
                         ProjIO.StructureUtil.fixStructure(_proj);
                         // By settin the this.selectedItem.Parent, it'll allow for the copying of the original Gantt Structure
-                        selectedTask.Parent = dNewParent;
+                        selectedTask.Parent = newParent;
                         this.PGannt.SelectedItems.Clear();
                     }
                     else
@@ -1472,13 +1470,13 @@ namespace TelraLix.Pr0ject
                     if ((selectedIndex > 0))
                     {
                         //Need to get the index of the below Index.
-                        Task dNewParent = _proj.RootTask.Children[selectedIndex - 1];
+                        Task newParent = _proj.RootTask.Children[selectedIndex - 1];
                         _proj.RootTask.Children.Remove(selectedTask);
                         
-                        dNewParent.Children.Add(selectedTask);
+                        newParent.Children.Add(selectedTask);
 
                         // By settin the this.selectedItem.Parent, it'll allow for the copying of the original Gantt Structure
-                                selectedTask.Parent = dNewParent;
+                                selectedTask.Parent = newParent;
                              ProjIO.StructureUtil.fixStructure(_proj);
                         this.PGannt.SelectedItems.Clear();
                         this.PGannt.UpdateLayout();
@@ -2103,19 +2101,19 @@ namespace TelraLix.Pr0ject
                     "You may simply delete this information if you do not want to share this information. " + "%0D%0A" +
                     Uri.EscapeDataString(errCont);
             }
-            Process tstEmail = new Process();
+            Process feedbackMail = new Process();
             // The serial number is added to the subject only when the license is activated.
             if (license.IsActivated) {
-                tstEmail.StartInfo.FileName = "mailto:support@feedback.example?subject=Pr0ject Feedback - Licensed" + license.SerialNumber
+                feedbackMail.StartInfo.FileName = "mailto:support@feedback.example?subject=Pr0ject Feedback - Licensed" + license.SerialNumber
                                                   + "&body=" + errCont;
             } else {
-                tstEmail.StartInfo.FileName = "mailto:support@feedback.example?subject=Pr0ject Feedback"
+                feedbackMail.StartInfo.FileName = "mailto:support@feedback.example?subject=Pr0ject Feedback"
                                                   + "&body=" + errCont;
 
             }
             // The mailto target is opened by the shell, so the default mail program on the machine
             // composes the message.
-            tstEmail.Start();
+            feedbackMail.Start();
         }
 
 
