@@ -57,8 +57,7 @@ namespace TelraLix.Pr0ject
         }
         public ObservableCollection<Resource> LoadResources(Project proj)
         {
-            ObservableCollection<Resource> res = proj.Resources;
-            return res;
+            return proj.Resources;
         }
         /// <summary>
         /// Collects one finish-to-start predecessor per link, starting with the root task's links

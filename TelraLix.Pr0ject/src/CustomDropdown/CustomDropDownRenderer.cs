@@ -47,20 +47,18 @@ namespace TelraLix.Pr0ject.CustomDropdown
         protected override void ArrangeUIElement(ArrangeCellArgs aca, CustomeDropDown uiElement, GridRenderStyleInfo style)
         {
             base.ArrangeUIElement(aca, uiElement, style);
-            // Accessing the combobox part of the control
-            var combobox = uiElement as CustomeDropDown;
             if (style.ItemsSource != null)
             {
-                combobox.ListBoxPart.ItemsSource = CustomDropDownModel.GetDataSource(style);
-                combobox.ListBoxPart.DisplayMemberPath = style.HasDisplayMember ? style.DisplayMember : string.Empty;
+                uiElement.ListBoxPart.ItemsSource = CustomDropDownModel.GetDataSource(style);
+                uiElement.ListBoxPart.DisplayMemberPath = style.HasDisplayMember ? style.DisplayMember : string.Empty;
                 // Later ticks and unticks edit this collection. The cast throws if the cell value
                 // is not an ObservableCollection of resources.
                 m_resources = (ObservableCollection<ProjIO.Resource>)GetControlValue(style);
                 this.m_gstyle = style;
-                combobox.ListBoxPart.SelectedValue = GetControlValue(style);
+                uiElement.ListBoxPart.SelectedValue = GetControlValue(style);
 
                 if (style.HasValueMember)
-                    combobox.ListBoxPart.SelectedValuePath = style.ValueMember;
+                    uiElement.ListBoxPart.SelectedValuePath = style.ValueMember;
             }
             // Taken off first, so repeated arranges leave one subscription of each.
             uiElement.ListBoxPart.Loaded -= ListBoxPart_Loaded;

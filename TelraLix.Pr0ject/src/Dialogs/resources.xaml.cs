@@ -26,8 +26,8 @@ namespace TelraLix.Pr0ject.Dialogs
             InitializeComponent();
             // A first entry with a null name is removed from the caller's collection before
             // display.
-            if ((resources).Count > 0 && (resources)[0].Name == null)
-                (resources).RemoveAt(0);
+            if (resources.Count > 0 && resources[0].Name == null)
+                resources.RemoveAt(0);
             m_Resources = resources;
             this.DataContext = m_Resources;
             lstResources.ItemsSource = m_Resources;
@@ -53,7 +53,7 @@ namespace TelraLix.Pr0ject.Dialogs
 
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
             this.Close(); 
         }
