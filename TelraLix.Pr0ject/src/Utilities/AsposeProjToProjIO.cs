@@ -817,154 +817,154 @@ namespace TelraLix.Pr0ject.Utilities
             try
             {
 
-                ProjIO.Task selTask = new ProjIO.Task();
+                ProjIO.Task projIoTask = new ProjIO.Task();
 
-                selTask.ACWP = (float)t.Acwp;
-                selTask.ActualCost = t.ActualCost;
-                selTask.ActualDuration = t.ActualDuration;
-                selTask.ActualFinish = t.ActualFinish;
-                selTask.ActualOvertimeCost = t.ActualOvertimeCost;
-                selTask.ActualOvertimeWork = t.ActualOvertimeWork;
-                selTask.ActualStart = t.ActualStart;
-                selTask.ActualWork = t.ActualWork;
+                projIoTask.ACWP = (float)t.Acwp;
+                projIoTask.ActualCost = t.ActualCost;
+                projIoTask.ActualDuration = t.ActualDuration;
+                projIoTask.ActualFinish = t.ActualFinish;
+                projIoTask.ActualOvertimeCost = t.ActualOvertimeCost;
+                projIoTask.ActualOvertimeWork = t.ActualOvertimeWork;
+                projIoTask.ActualStart = t.ActualStart;
+                projIoTask.ActualWork = t.ActualWork;
 
-                selTask.BCWP = (float)t.Bcwp;
-                selTask.BCWS = (float)t.Bcws;
+                projIoTask.BCWP = (float)t.Bcwp;
+                projIoTask.BCWS = (float)t.Bcws;
                 for (int i = 0; i < t.Baseline.Count; i++)
                 {
-                    selTask.Baseline.Add(ConvertBaselinetoProjIOBaseline(t.Baseline[i]));
+                    projIoTask.Baseline.Add(ConvertBaselinetoProjIOBaseline(t.Baseline[i]));
                 }
                 if (t.Calendar != null)
                 {
-                    selTask.CalendarUID = t.Calendar.Uid;
+                    projIoTask.CalendarUID = t.Calendar.Uid;
                 }
-                selTask.CV = (float)t.Cv;
-                selTask.Contact = t.Contact;
-                selTask.Cost = t.Cost;
-                selTask.CreateDate = t.CreateDate;
+                projIoTask.CV = (float)t.Cv;
+                projIoTask.Contact = t.Contact;
+                projIoTask.Cost = t.Cost;
+                projIoTask.CreateDate = t.CreateDate;
 
                 for (int i = 0; i < t.ExtendedAttribute.Count; i++)
                 {
-                    selTask.ExtendedAttribute.Add(ConvertExtendedAttribtoProjIOExtendedAttribBase(t.ExtendedAttribute[i]));
+                    projIoTask.ExtendedAttribute.Add(ConvertExtendedAttribtoProjIOExtendedAttribBase(t.ExtendedAttribute[i]));
                 }
-                selTask.Deadline = t.Deadline;
-                selTask.DurationFormat = ConvertDurationFormat(t.DurationFormat);
+                projIoTask.Deadline = t.Deadline;
+                projIoTask.DurationFormat = ConvertDurationFormat(t.DurationFormat);
                 TimeSpan d = t.Duration;
-                selTask.DurationImport = new TimeSpan(d.Ticks * 3);
-                selTask.EarlyFinish = t.EarlyFinish;
-                selTask.EarlyStart = t.EarlyStart;
+                projIoTask.DurationImport = new TimeSpan(d.Ticks * 3);
+                projIoTask.EarlyFinish = t.EarlyFinish;
+                projIoTask.EarlyStart = t.EarlyStart;
                 // Values other than 0 and 1 leave the ProjIO default.
                 if (t.EarnedValueMethod == 0)
                 {
-                    selTask.EarnedValueMethod = ProjIO.EarnedValueMethod.Percent_Complete;
+                    projIoTask.EarnedValueMethod = ProjIO.EarnedValueMethod.Percent_Complete;
                 }
                 if (t.EarnedValueMethod == 1)
                 {
-                    selTask.EarnedValueMethod = ProjIO.EarnedValueMethod.PercentWork;
+                    projIoTask.EarnedValueMethod = ProjIO.EarnedValueMethod.PercentWork;
                 }
 
-                selTask.IsCritical = t.IsCritical;
-                selTask.IsActive = t.IsActive;
-                selTask.IsEffortDriven = t.IsEffortDriven;
-                selTask.IsEstimated = t.IsEstimated;
-                selTask.IsExternalTask = t.IsExternalTask;
-                selTask.ExternalTaskProject = t.ExternalTaskProject;
-                selTask.IsMilestone = t.IsMilestone;
-                selTask.FinishImport = t.Finish;
-                selTask.FinishSlack = t.FinishSlack;
+                projIoTask.IsCritical = t.IsCritical;
+                projIoTask.IsActive = t.IsActive;
+                projIoTask.IsEffortDriven = t.IsEffortDriven;
+                projIoTask.IsEstimated = t.IsEstimated;
+                projIoTask.IsExternalTask = t.IsExternalTask;
+                projIoTask.ExternalTaskProject = t.ExternalTaskProject;
+                projIoTask.IsMilestone = t.IsMilestone;
+                projIoTask.FinishImport = t.Finish;
+                projIoTask.FinishSlack = t.FinishSlack;
                 // A null FinishText leaves FinishString at its default.
                 if (t.FinishText != null)
                 {
-                  selTask.FinishString= t.FinishText;
+                  projIoTask.FinishString= t.FinishText;
                 }
-                selTask.FinishVariance = t.FinishVariance;
+                projIoTask.FinishVariance = t.FinishVariance;
                 // A value outside decimal's range throws OverflowException.
-                selTask.FixedCost = (decimal)t.FixedCost;
+                projIoTask.FixedCost = (decimal)t.FixedCost;
                 // An accrual type other than these three leaves the ProjIO default.
                 if (t.FixedCostAccrual == CostAccrualType.Prorated)
                 {
-                    selTask.FixedCostAccrual = ProjIO.TaskFixedCostAccrual.Prorated;
+                    projIoTask.FixedCostAccrual = ProjIO.TaskFixedCostAccrual.Prorated;
                 }
                 if (t.FixedCostAccrual == CostAccrualType.Start)
                 {
-                    selTask.FixedCostAccrual = ProjIO.TaskFixedCostAccrual.Start;
+                    projIoTask.FixedCostAccrual = ProjIO.TaskFixedCostAccrual.Start;
                 }
                 if (t.FixedCostAccrual == CostAccrualType.End)
                 {
-                    selTask.FixedCostAccrual = ProjIO.TaskFixedCostAccrual.End;
+                    projIoTask.FixedCostAccrual = ProjIO.TaskFixedCostAccrual.End;
                 }
 
-                selTask.FreeSlack = t.FreeSlack;
-                selTask.HideBar = t.HideBar;
-                selTask.Hyperlink = t.Hyperlink;
-                selTask.HyperlinkAddress = t.HyperlinkAddress;
-                selTask.HyperlinkSubAddress = t.HyperlinkSubAddress;
-                selTask.ID = t.Id;
-                selTask.LateFinish = t.LateFinish;
-                selTask.LateStart = t.LateStart;
-                selTask.LevelAssignments = t.IsLevelAssignments;
-                selTask.LevelingCanSplit = t.CanLevelingSplit;
-                selTask.LevelingDelay = t.LevelingDelay;
+                projIoTask.FreeSlack = t.FreeSlack;
+                projIoTask.HideBar = t.HideBar;
+                projIoTask.Hyperlink = t.Hyperlink;
+                projIoTask.HyperlinkAddress = t.HyperlinkAddress;
+                projIoTask.HyperlinkSubAddress = t.HyperlinkSubAddress;
+                projIoTask.ID = t.Id;
+                projIoTask.LateFinish = t.LateFinish;
+                projIoTask.LateStart = t.LateStart;
+                projIoTask.LevelAssignments = t.IsLevelAssignments;
+                projIoTask.LevelingCanSplit = t.CanLevelingSplit;
+                projIoTask.LevelingDelay = t.LevelingDelay;
                 // Only Day is translated; any other format leaves the ProjIO default.
                 if (t.LevelingDelayFromat == TimeUnitType.Day)
                 {
-                    selTask.LevelingDelayFormat = ProjIO.DelayFormat.Estimated_Day;
+                    projIoTask.LevelingDelayFormat = ProjIO.DelayFormat.Estimated_Day;
                 }
-                selTask.IsManual = t.IsManual;
+                projIoTask.IsManual = t.IsManual;
                 // ManualDuration is kept as text, in the form produced by ToString.
-                selTask.ManualDuration = t.ManualDuration.ToString();
-                selTask.Name = t.Name;
-                selTask.Notes = t.NotesText;
+                projIoTask.ManualDuration = t.ManualDuration.ToString();
+                projIoTask.Name = t.Name;
+                projIoTask.Notes = t.NotesText;
                 for (int i = 0; i < t.OutlineCode.Count; i++)
                 {
-                    selTask.OutlineCode.Add(ConvertOutlineCodetoProjIOOutlineCodeBase(t.OutlineCode[i]));
+                    projIoTask.OutlineCode.Add(ConvertOutlineCodetoProjIOOutlineCodeBase(t.OutlineCode[i]));
                 }
-                selTask.OutlineLevel = t.OutlineLevel;
-                selTask.OutlineNumber = t.OutlineNumber;
-                selTask.OvertimeCost = t.OvertimeCost;
-                selTask.OvertimeWork = t.OvertimeWork;
-                selTask.PercentComplete = t.PercentComplete;
-                selTask.PercentWorkComplete = t.PercentWorkComplete;
-                selTask.PhysicalPercentComplete = t.PhysicalPercentComplete;
-                selTask.PreLeveledFinish = t.PreLeveledFinish;
-                selTask.PreLeveledStart = t.PreLeveledStart;
-                selTask.Priority = t.Priority;
-                selTask.IsRecurring = t.IsRecurring;
-                selTask.RegularWork = t.RegularWork;
-                selTask.RemainingCost = t.RemainingCost;
-                selTask.RemainingDuration = t.RemainingDuration;
-                selTask.RemainingOvertimeCost = t.RemainingOvertimeCost;
-                selTask.RemainingOvertimeWork = t.RemainingOvertimeWork;
-                selTask.RemainingWork = t.RemainingWork;
-                selTask.Resume = t.Resume;
-                selTask.StartImport = t.Start;
-                if (selTask.Start > selTask.Finish)
+                projIoTask.OutlineLevel = t.OutlineLevel;
+                projIoTask.OutlineNumber = t.OutlineNumber;
+                projIoTask.OvertimeCost = t.OvertimeCost;
+                projIoTask.OvertimeWork = t.OvertimeWork;
+                projIoTask.PercentComplete = t.PercentComplete;
+                projIoTask.PercentWorkComplete = t.PercentWorkComplete;
+                projIoTask.PhysicalPercentComplete = t.PhysicalPercentComplete;
+                projIoTask.PreLeveledFinish = t.PreLeveledFinish;
+                projIoTask.PreLeveledStart = t.PreLeveledStart;
+                projIoTask.Priority = t.Priority;
+                projIoTask.IsRecurring = t.IsRecurring;
+                projIoTask.RegularWork = t.RegularWork;
+                projIoTask.RemainingCost = t.RemainingCost;
+                projIoTask.RemainingDuration = t.RemainingDuration;
+                projIoTask.RemainingOvertimeCost = t.RemainingOvertimeCost;
+                projIoTask.RemainingOvertimeWork = t.RemainingOvertimeWork;
+                projIoTask.RemainingWork = t.RemainingWork;
+                projIoTask.Resume = t.Resume;
+                projIoTask.StartImport = t.Start;
+                if (projIoTask.Start > projIoTask.Finish)
                 {
-                    selTask.Finish = selTask.Start.AddDays(1.0);
+                    projIoTask.Finish = projIoTask.Start.AddDays(1.0);
                 }
-                selTask.StartSlack = t.StartSlack;
-                selTask.StartVariance = t.StartVariance;
-                selTask.Stop = t.Stop;
-                selTask.SubprojectName = t.SubprojectName;
-                selTask.TotalSlack = t.TotalSlack;
-                selTask.UID = t.Uid;
+                projIoTask.StartSlack = t.StartSlack;
+                projIoTask.StartVariance = t.StartVariance;
+                projIoTask.Stop = t.Stop;
+                projIoTask.SubprojectName = t.SubprojectName;
+                projIoTask.TotalSlack = t.TotalSlack;
+                projIoTask.UID = t.Uid;
                 for (int i = 0; i < t.TimephasedData.Count; i++)
                 {
-                    selTask.TimephasedData.Add(ConvertTimephasedDatatoProjIOTimephasedDataType(t.TimephasedData[i]));
+                    projIoTask.TimephasedData.Add(ConvertTimephasedDatatoProjIOTimephasedDataType(t.TimephasedData[i]));
                 }
-                selTask.WBS = t.Wbs;
-                selTask.WBSLevel = t.WbsLevel;
-                selTask.Work = t.Work;
-                selTask.WorkVariance = (float)t.WorkVariance;
+                projIoTask.WBS = t.Wbs;
+                projIoTask.WBSLevel = t.WbsLevel;
+                projIoTask.Work = t.Work;
+                projIoTask.WorkVariance = (float)t.WorkVariance;
 
                 // Children are converted after the parent's own fields, in source order, so
                 // sibling order is preserved.
                 for (int i = 0; i < t.Children.Count; i++)
                 {
-                    selTask.Children.Add(ConvertATasktoProjIoTask(t.Children[i]));
+                    projIoTask.Children.Add(ConvertATasktoProjIoTask(t.Children[i]));
                 }
 
-                return selTask;
+                return projIoTask;
             }
             catch (Exception ex)
             {
