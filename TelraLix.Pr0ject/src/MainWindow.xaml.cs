@@ -1728,13 +1728,13 @@ namespace TelraLix.Pr0ject
                 // <Content>". Stripping the prefix leaves the Content text, for example "Cost
                 // Overview", which must match a case label exactly. A selection with no matching
                 // label does nothing.
-                String CompString = this.cmbReports.SelectedItem.ToString().Replace("Syncfusion.Windows.Tools.Controls.RibbonComboBoxItem: ", "");
+                String reportName = this.cmbReports.SelectedItem.ToString().Replace("Syncfusion.Windows.Tools.Controls.RibbonComboBoxItem: ", "");
                 Aspose.Tasks.Project project = new Aspose.Tasks.Project();
                 // Each preview converts _proj into a new, empty Aspose project. It does not use
                 // the template or the original file.
                 project = TelraLix.Pr0ject.Utilities.ProjIOToAsposeProj.Convert(_proj, project, false);
 
-                switch (CompString)
+                switch (reportName)
                 {
                     case "Gantt Chart":
                         ResourceReport frmResourceReport01 = new ResourceReport(project, Aspose.Tasks.Visualization.PresentationFormat.GanttChart);
@@ -1868,8 +1868,8 @@ namespace TelraLix.Pr0ject
                     Aspose.Tasks.Project project = new Aspose.Tasks.Project();
                     project = TelraLix.Pr0ject.Utilities.ProjIOToAsposeProj.Convert(_proj, project, false);
 
-                    String CompString = this.cmbReports.SelectedItem.ToString().Replace("Syncfusion.Windows.Tools.Controls.RibbonComboBoxItem: ", "");
-                    switch (CompString)
+                    String reportName = this.cmbReports.SelectedItem.ToString().Replace("Syncfusion.Windows.Tools.Controls.RibbonComboBoxItem: ", "");
+                    switch (reportName)
                     {
                         case "Gantt Chart":
                             Aspose.Tasks.Saving.PrintOptions optionsR01 = new Aspose.Tasks.Saving.PrintOptions();
@@ -1964,7 +1964,7 @@ namespace TelraLix.Pr0ject
                 // before the user is asked for a file name.
                 project = TelraLix.Pr0ject.Utilities.ProjIOToAsposeProj.Convert(_proj, project, false);
 
-                String CompString = this.cmbReports.SelectedItem.ToString().Replace("Syncfusion.Windows.Tools.Controls.RibbonComboBoxItem: ", "");
+                String reportName = this.cmbReports.SelectedItem.ToString().Replace("Syncfusion.Windows.Tools.Controls.RibbonComboBoxItem: ", "");
                 Microsoft.Win32.SaveFileDialog saveDialog = new Microsoft.Win32.SaveFileDialog();
                 saveDialog.Filter = "PDF files (*.pdf)|*.pdf";
                 bool? result = saveDialog.ShowDialog();
@@ -1972,7 +1972,7 @@ namespace TelraLix.Pr0ject
                     if (result == true)
                     {
                         string saveFileName = saveDialog.FileName;
-                        switch (CompString)
+                        switch (reportName)
                         {
                             case "Gantt Chart":
                                 // Presentation views are rendered through image save options with
